@@ -62,25 +62,25 @@ public class BtnManager : MonoBehaviour {
 	{
         AudioController.Play("btn_close");
 		// The upper screen is closed before BackBtnAction runs.
-		_game.UpscreenBack (false);
+		_game.UpscreenBack ();
         _game.BackBtnAction();
 	}
 
 	public void PreMenuOpen()
 	{
         AudioController.Play("menu_open");
-		_game.ShowMenu ();
+		_game.MenuShow ();
 	}
 	public void PreMenuClose()
 	{
         AudioController.Play("menu_close");
-		_game.HideMenu ();
+		_game.MenuHide ();
 	}
 
 	public void PreItemMenuToggle()
 	{
         AudioController.Play("item_menu");
-        _game.ToggleItemMenu();
+        _game.ItemMenuToggle();
 	}
 
     public void PreTrophyOn()

@@ -516,6 +516,7 @@ public class SystemManager : MonoBehaviour
 
 		StartCoroutine(BtnCloseToggle(false));
 		cmn_text_on = false;
+		itemup_flg = false;
 	}
 
 
