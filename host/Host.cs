@@ -69,8 +69,10 @@ public static class Host
 		string name = SceneTable.Resolve(requested);
 		if (name == null)
 		{
-			Console.WriteLine("no such scene: " + requested);
-			return;
+			// the engine has already cleared the old scene: the host stays in it by building it again
+			string stay = SceneBuilder.Current != null ? SceneBuilder.Current.scene : "Title";
+			Console.WriteLine("no such scene: " + requested + " (staying in " + stay + ")");
+			name = stay;
 		}
 		Load(name);
 	}
@@ -93,9 +95,10 @@ public static class Host
 		if (w.Length == 0 || w[0].StartsWith("#")) return true;
 		try
 		{
-			switch (w[0].ToLowerInvariant())
+			w[0] = w[0].ToLowerInvariant();
+			switch (w[0])
 			{
-				case "quit": case "exit": return false;
+				case "quit": return false;
 				case "tap": if (Need(w, 2)) Tap(w[1]); break;
 				case "call": if (Need(w, 2)) Call(w[1], w.Length > 2 ? string.Join(" ", w.Skip(2)) : null); break;
 				case "swipe": if (Need(w, 2)) Swipe(w[1]); break;
@@ -130,22 +133,25 @@ public static class Host
 	/// </summary>
 	static void Tap(string name)
 	{
-		GameObject go = Find(name);
+		// a close-up of the same name is not the object on the scene that the player taps
+		SceneBuilder b = SceneBuilder.Current;
+		GameObject go = Find(name, g => !(b?.Info(g) is Made m && m.upRoot));
 		if (go == null)
 		{
-			SceneBuilder b = SceneBuilder.Current;
 			if (b != null && SceneTable.IsStage(b.scene) && ReactsTo(name))
 			{
 				go = b.TapPlaceholder(name);
 				Console.WriteLine("(" + name + ": a blank placeholder now)");
 			}
-			else
+			else if ((go = Find(name)) == null)
 			{
 				Console.WriteLine("no object named " + name);
 				return;
 			}
 		}
 		if (!go.activeInHierarchy) Console.WriteLine("(" + name + " is not on screen)");
+		else if (SceneBuilder.Current?.Info(go) is Made m && m.role == Role.UI && go.GetComponents<Collider>().Length == 0)
+			Console.WriteLine("(" + name + " is a UI part: its button is pressed with call METHOD)");
 		Vector3 p = ScreenPoint(go);
 		SetPointer(p, TouchPhase.Began);
 		Frame();
@@ -223,13 +229,13 @@ public static class Host
 		return new Vector3(s.x, s.y, 0);
 	}
 
-	/// <summary>The object of that name: one active in the hierarchy first, else any.</summary>
-	static GameObject Find(string name)
+	/// <summary>The object of that name (and kind): one active in the hierarchy first, else any.</summary>
+	static GameObject Find(string name, Func<GameObject, bool> kind = null)
 	{
 		GameObject any = null;
 		foreach (GameObject g in EngineLoop.Objects)
 		{
-			if (g.name != name) continue;
+			if (g.name != name || (kind != null && !kind(g))) continue;
 			if (g.activeInHierarchy) return g;
 			if (any == null) any = g;
 		}
@@ -299,21 +305,31 @@ public static class Host
 	static void Call(string method, string arg)
 	{
 		List<(Component comp, MethodInfo m)> found = new List<(Component, MethodInfo)>();
+		MethodInfo otherArity = null;
 		foreach (GameObject g in EngineLoop.Objects.ToArray())
 		{
 			if (!g.activeInHierarchy) continue;
 			foreach (Component c in g.GetComponents<Component>())
 			{
 				if (!(c is MonoBehaviour) || !SceneTable.IsProject(c.GetType())) continue;
-				MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-					.Where(x => x.Name == method && Arity(x, arg != null))
-					.OrderBy(x => x.GetParameters().Length).FirstOrDefault();
+				// the project's own public methods (not the engine's or a library base's)
+				MethodInfo[] named = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+					.Where(x => x.Name == method && SceneTable.IsProject(x.DeclaringType) && !x.IsGenericMethodDefinition
+						&& x.GetParameters().All(p => !p.ParameterType.IsByRef)).ToArray();
+				MethodInfo m = named.Where(x => Arity(x, arg != null)).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
 				if (m != null) found.Add((c, m));
+				else if (named.Length > 0) otherArity = named[0];
 			}
 		}
 		if (found.Count == 0)
 		{
-			Console.WriteLine("no component on screen has " + method + (arg != null ? "(" + arg + ")" : "()"));
+			if (otherArity != null)
+			{
+				ParameterInfo[] wanted = otherArity.GetParameters();
+				Console.WriteLine(method + " takes " + (wanted.Length == 0 ? "no argument" : string.Join(", ", wanted.Select(p => p.ParameterType.Name + " " + p.Name))));
+			}
+			else
+				Console.WriteLine("no component on screen has " + method);
 			return;
 		}
 		var (target, mi) = found.OrderBy(f => Rank(f.comp)).First();
@@ -335,7 +351,8 @@ public static class Host
 		}
 		catch (TargetInvocationException e)
 		{
-			Console.WriteLine("error in " + target.GetType().Name + "." + method + ": " + e.InnerException);
+			Exception inner = e.InnerException ?? e;
+			Console.WriteLine("error in " + target.GetType().Name + "." + method + ": " + inner.GetType().Name + ": " + inner.Message);
 		}
 		Frame();
 	}
@@ -428,7 +445,8 @@ public static class Host
 					bool onScreen = p.x >= 0 && p.x <= w && p.y >= 0 && p.y <= h;
 					if (c2 != null && c2.enabled && Covers(c2)) covers.Add(g.name);
 					else if (m.role == Role.Stage && onScreen && g.GetComponents<Collider>().Any(c => c.enabled)) objects.Add(g.name);
-					else if (m.role == Role.UI && (m.fromField || g.transform.parent != null))
+					else if (m.role == Role.UI && g.GetComponents<Camera>().Length == 0 && g.name != "UpScreen" && g.name != "Manager"
+						&& !g.GetComponents<MonoBehaviour>().Any(c => c.GetType().Name == g.name))
 						(g.name.IndexOf("btn", StringComparison.OrdinalIgnoreCase) >= 0 ? buttons : panels).Add(g.name);
 				}
 				string text = g.GetComponents<UILabel>().Select(l => l.text).FirstOrDefault(s => !string.IsNullOrEmpty(s));

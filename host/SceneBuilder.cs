@@ -37,6 +37,8 @@ namespace GameHost
 		public bool placed;
 		/// <summary>A close-up (child of "UpScreen") or inside one.</summary>
 		public bool closeUp;
+		/// <summary>A close-up itself (a direct child of "UpScreen").</summary>
+		public bool upRoot;
 	}
 
 	/// <summary>
@@ -58,6 +60,9 @@ namespace GameHost
 		readonly HashSet<object> filled = new HashSet<object>(ReferenceEqualityComparer.Instance);
 		int gridIndex;
 		int closeUpIndex;
+
+		/// <summary>Role of the objects the values name on their own ("objects"): stage objects in a stage scene.</summary>
+		public Role DataRole { get { return SceneTable.IsStage(scene) ? Role.Stage : Role.UI; } }
 
 		/// <summary>A builder for that scene (a table name).</summary>
 		public SceneBuilder(string scene) { this.scene = scene; }
@@ -101,6 +106,7 @@ namespace GameHost
 					GameObject child = NewObject(name, up.transform, Role.Stage, false);
 					Made m = info[child];
 					m.closeUp = true;
+					m.upRoot = true;
 					m.placed = true;
 					child.transform.position = new Vector3(10000f, 100f * closeUpIndex++, -10f);
 				}
@@ -285,7 +291,7 @@ namespace GameHost
 			{
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized || f.Name.Contains("<")) continue;
+					if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false) || f.Name.Contains("<")) continue;
 					if (!f.IsPublic && f.GetCustomAttributes(typeof(SerializeField), true).Length == 0) continue;
 					if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
 					yield return f;
@@ -333,7 +339,7 @@ namespace GameHost
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal)) return false;
 			if (typeof(UnityEngine.Object).IsAssignableFrom(t)) return false;
 			if (SceneTable.IsStandIn(t)) return false;
-			return t.IsSerializable || t.GetCustomAttributes(typeof(SerializableAttribute), false).Length > 0;
+			return (t.Attributes & TypeAttributes.Serializable) != 0;
 		}
 
 		/// <summary>The serialized fields of a [Serializable] class or struct.</summary>
@@ -342,7 +348,7 @@ namespace GameHost
 			for (Type type = t; type != null && type != typeof(object) && type != typeof(ValueType); type = type.BaseType)
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized || f.Name.Contains("<")) continue;
+					if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false) || f.Name.Contains("<")) continue;
 					if (!f.IsPublic && f.GetCustomAttributes(typeof(SerializeField), true).Length == 0) continue;
 					if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
 					yield return f;
@@ -363,10 +369,10 @@ namespace GameHost
 			if (!perObject)
 				foreach (GameObject g in EngineLoop.Objects)
 					if (ProjectComponent(g, ft) is Component shared) return shared;
-			Role role = SceneTable.IsStageOwner(ownerType, scene) ? Role.Stage : Role.UI;
+			// a manager-like class sits on an object named after it (a UI part, not tapped)
 			GameObject go = perObject || (ownerType != null && ownerType.Name.StartsWith("ManagerSt"))
 				? FieldPlaceholder(name, owner, ownerType)
-				: NewObject(ft.Name, null, role, false);
+				: NewObject(ft.Name, null, Role.UI, false);
 			Component c = go.AddComponent(ft);
 			Fill(c);
 			return c;
@@ -458,7 +464,16 @@ namespace GameHost
 			{
 				if (!m.go) continue;
 				ScreenManager sm = ProjectComponent(m.go, typeof(ScreenManager)) as ScreenManager;
-				if (sm != null) { if (sm.blocker) covers.Add(sm.blocker); if (sm.blocker_item) covers.Add(sm.blocker_item); }
+				if (sm != null)
+				{
+					if (sm.blocker) covers.Add(sm.blocker);
+					if (sm.blocker_item)
+					{
+						covers.Add(sm.blocker_item);
+						// the item box's blocker is off until the code opens the item box
+						if (Info(sm.blocker_item) is Made bi) bi.wantActive = false;
+					}
+				}
 				if (ProjectComponent(m.go, typeof(UI_Fade)) != null) covers.Add(m.go);
 				if (ProjectComponent(m.go, typeof(ZombieBattle)) is ZombieBattle zb && zb.swipe_area) back = zb.swipe_area.gameObject;
 				if (ProjectComponent(m.go, typeof(UpscreenManager)) != null) origin = m.go;
@@ -497,7 +512,7 @@ namespace GameHost
 				// the fade starts off (the code turns it on when it fades)
 				if (ProjectComponent(c, typeof(UI_Fade)) != null) { col2.enabled = false; c.transform.position = new Vector3(w / 2, h / 2, -40f); }
 			}
-			if (back)
+			if (back && SceneTable.IsStage(scene))
 			{
 				back.tag = "Touch";
 				back.transform.position = new Vector3(w / 2, h / 2, 50f);

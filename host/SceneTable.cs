@@ -143,17 +143,16 @@ namespace GameHost
 		/// Project classes that each field gets on an object of its own (named after the field), instead
 		/// of sharing the scene's one instance: they sit on many objects of a scene.
 		/// </summary>
-		public static readonly HashSet<string> PerObject = new HashSet<string> { "SpriteController" };
+		public static readonly HashSet<string> PerObject = new HashSet<string> { "SpriteController", "Swipe", "Scrub" };
 
 		/// <summary>
 		/// Owners whose fields name stage objects (tapped through the physics: tag "Touch" and a collider).
-		/// Fields of every other owner are UI parts (driven by "call").
+		/// Fields of every other owner, and every field outside the stage scenes, are UI parts (driven by "call").
 		/// </summary>
 		public static bool IsStageOwner(Type owner, string scene)
 		{
-			if (owner == null) return false;
-			if (owner.Name.StartsWith("ManagerSt")) return IsStage(scene);
-			return stageOwners.Contains(owner.Name);
+			if (owner == null || !IsStage(scene)) return false;
+			return owner.Name.StartsWith("ManagerSt") || stageOwners.Contains(owner.Name);
 		}
 
 		static readonly HashSet<string> stageOwners = new HashSet<string>
@@ -173,6 +172,7 @@ namespace GameHost
 			"UITweener", "TweenAlpha", "TweenColor", "TweenPosition", "TweenScale",
 			"tk2dSprite", "tk2dBaseSprite", "AudioController", "WebViewObject", "IMobileSdkAdsUnityPlugin",
 			"AdManager", "AdType", "AdEscapeBaner", "ActPackage", "SceneMerge", "PublicMethod", "ServerExamination",
+			"NGUIComponents",
 		};
 
 		/// <summary>Stand-in bases: a type deriving from one of these is a stand-in too (no project class does).</summary>
@@ -199,7 +199,7 @@ namespace GameHost
 		/// <summary>True for a project class (its source is in src/): in the game assembly and not a stand-in.</summary>
 		public static bool IsProject(Type t)
 		{
-			return t != null && t.Assembly == typeof(SceneTable).Assembly && !IsStandIn(t) && (t.Namespace ?? "") != "GameHost";
+			return t != null && t.Assembly == typeof(SceneTable).Assembly && !IsStandIn(t) && (t.Namespace ?? "") != "GameHost" && t != typeof(Host);
 		}
 
 		/// <summary>The project class of that name (simple or full name), or null.</summary>

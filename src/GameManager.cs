@@ -117,7 +117,12 @@ public class GameManager : SystemManager
 	/// <param name="Name">タップしたオブジェクト名</param>
 	public virtual void Gimmic(string Name)
 	{
+		// テキストスクリーンを開いた場合はその名前のテキスト
 		UpscreenObject(Name);
+		if (up_screen.now_up == Name)
+		{
+			SerifuShow(Name, 0, "stage");
+		}
 
 		// シャッターコントローラー
 		if (Name == commons.cmn_shutter_switch.name)

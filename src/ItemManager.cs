@@ -21,6 +21,7 @@ public class ItemManager : MonoBehaviour
 			if (value == string.Empty)
 			{
 				pre_state = 0;
+				item_dummy.GetComponent<UISprite>().spriteName = string.Empty;
 			}
 		}
 	}
@@ -66,14 +67,12 @@ public class ItemManager : MonoBehaviour
 	/// </summary>
 	public void SingleItemSelect(int num)
 	{
-		UISprite dummy = item_dummy.GetComponent<UISprite>();
-
 		// 別の枠：選択
 		if (pre_state != num)
 		{
 			state = "Item" + num + "_use";
 			pre_state = num;
-			dummy.spriteName = item_obj[num - 1].GetComponent<UISprite>().spriteName;
+			item_dummy.GetComponent<UISprite>().spriteName = item_obj[num - 1].GetComponent<UISprite>().spriteName;
 		}
 		// 選択中：拡大表示
 		else if (state.Contains("_use"))
@@ -84,7 +83,6 @@ public class ItemManager : MonoBehaviour
 		else
 		{
 			state = string.Empty;
-			dummy.spriteName = string.Empty;
 		}
 	}
 }
