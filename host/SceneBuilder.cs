@@ -2,6 +2,21 @@
 // objects and their components, fills the serialized fields with blank placeholders (reflection),
 // applies the scene's values from data/scenes, lays the placeholders out on the screen and then
 // wakes everything, the stage's manager last. It writes no game logic.
+//
+// Names of the objects it makes:
+// - a GameObject or library-component field: the field's name with each word capitalised
+//   ("st05_key" → "St05_Key"); a struct member gets the struct field's name in front ("Top_Obj");
+//   when two fields give one name, the UI one (or both) gets its owner's object name in front
+//   ("UI_Menu_Obj"), a stage field keeps the plain name; an object the values or the table made
+//   with that name is taken instead;
+// - a project-class field: the object named after the field carrying that class, else the scene's
+//   instance, else a new object named after the class ("UIManager", "UI_Menu", "ZombieBattle"), or
+//   after the field for a stage manager's fields and for SpriteController, Swipe and Scrub;
+// - array elements named by the values; a number instead of an array gives "<Field>_<i>".
+// Places: stage objects (fields of the stage manager, the commons, the battle and the puzzles, the
+// objects the values name) get tag "Touch" and a collider; every object gets its own cell of a
+// 4-pixel grid from (60, 1100); close-ups sit at x = 10000 until shown at (0, 0), their insides a
+// few pixels off; the blockers and the fade cover the screen in front, the swipe area at the back.
 using System;
 using System.Collections;
 using System.Collections.Generic;
