@@ -52,14 +52,14 @@ public static class Host
 		}
 		// as if the player had passed the title: the sound and ad parts are there from the start
 		new SceneBuilder(name).MakePersistent();
-		Load(name);
+		Load(name, scene);
 		Frame();
 	}
 
-	/// <summary>Builds a scene of the table.</summary>
-	static void Load(string name)
+	/// <summary>Builds a scene of the table; an old name the code asked by stays the loaded name.</summary>
+	static void Load(string name, string asked)
 	{
-		try { new SceneBuilder(name).Build(); }
+		try { new SceneBuilder(name, asked).Build(); }
 		catch (Exception e) { Console.WriteLine("host: building " + name + " failed: " + e); }
 	}
 
@@ -72,9 +72,9 @@ public static class Host
 			// the engine has already cleared the old scene: the host stays in it by building it again
 			string stay = SceneBuilder.Current != null ? SceneBuilder.Current.scene : "Title";
 			Console.WriteLine("no such scene: " + requested + " (staying in " + stay + ")");
-			name = stay;
+			name = requested = stay;
 		}
-		Load(name);
+		Load(name, requested);
 	}
 
 	/// <summary>One frame; an exception escaping the game code is printed and the host goes on.</summary>
@@ -298,22 +298,27 @@ public static class Host
 	static readonly string[] callOrder = { "BtnManager", "TitleManager", "SelectManager", "ResultManager", "GameManager" };
 
 	/// <summary>
-	/// What an NGUI button's onClick does: calls METHOD on the scene's component that has it (only
-	/// components on active objects). ARG is an int, a word, or the name of an object on screen for
-	/// a GameObject parameter. A method that returns a coroutine is started on its component.
+	/// What an NGUI button's onClick (or its SendMessage) does: calls METHOD on the scene's component
+	/// that has it (only components on active objects), a public method before a private one (a
+	/// SendMessage target); "Class.METHOD" picks the component's class. ARG is an int, a word, or the
+	/// name of an object on screen for a GameObject parameter. A method that returns a coroutine is
+	/// started on its component.
 	/// </summary>
 	static void Call(string method, string arg)
 	{
 		List<(Component comp, MethodInfo m)> found = new List<(Component, MethodInfo)>();
 		MethodInfo otherArity = null;
+		int dot = method.LastIndexOf('.');
+		string cls = dot > 0 ? method.Substring(0, dot) : null;
+		method = method.Substring(dot + 1);
 		foreach (GameObject g in EngineLoop.Objects.ToArray())
 		{
 			if (!g.activeInHierarchy) continue;
 			foreach (Component c in g.GetComponents<Component>())
 			{
-				if (!(c is MonoBehaviour) || !SceneTable.IsProject(c.GetType())) continue;
-				// the project's own public methods (not the engine's or a library base's)
-				MethodInfo[] named = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+				if (!(c is MonoBehaviour) || !SceneTable.IsProject(c.GetType()) || (cls != null && c.GetType().Name != cls)) continue;
+				// the project's own methods (not the engine's or a library base's)
+				MethodInfo[] named = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 					.Where(x => x.Name == method && SceneTable.IsProject(x.DeclaringType) && !x.IsGenericMethodDefinition
 						&& x.GetParameters().All(p => !p.ParameterType.IsByRef)).ToArray();
 				MethodInfo m = named.Where(x => Arity(x, arg != null)).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
@@ -332,7 +337,7 @@ public static class Host
 				Console.WriteLine("no component on screen has " + method);
 			return;
 		}
-		var (target, mi) = found.OrderBy(f => Rank(f.comp)).First();
+		var (target, mi) = found.OrderBy(f => f.m.IsPublic ? 0 : 1).ThenBy(f => Rank(f.comp)).First();
 
 		ParameterInfo[] ps = mi.GetParameters();
 		object[] args = new object[ps.Length];
@@ -391,6 +396,7 @@ public static class Host
 		try
 		{
 			if (t == typeof(string)) value = arg;
+			else if (t == typeof(string[])) value = arg.Split(' ');
 			else if (t.IsEnum) value = Enum.Parse(t, arg, true);
 			else if (t == typeof(bool)) value = bool.Parse(arg);
 			else value = Convert.ChangeType(arg, t, CultureInfo.InvariantCulture);
@@ -419,7 +425,7 @@ public static class Host
 			SceneBuilder b = SceneBuilder.Current;
 			List<GameObject> live = EngineLoop.Objects.Where(g => g.activeInHierarchy).ToList();
 			GameManager gm = live.Select(g => SceneBuilder.ProjectComponent(g, typeof(GameManager)) as GameManager).FirstOrDefault(x => x != null);
-			string screen = gm != null && gm.screen != null && SceneTable.IsStage(EngineLoop.ActiveSceneName) ? " (screen " + gm.screen.now_staget + ")" : "";
+			string screen = gm != null && gm.screen != null && b != null && SceneTable.IsStage(b.scene) ? " (screen " + gm.screen.now_staget + ")" : "";
 			Console.WriteLine("scene: " + EngineLoop.ActiveSceneName + screen + "  time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + "s");
 
 			if (gm != null && gm.serifu != null && gm.serifu.text_frame && gm.serifu.text_frame.activeInHierarchy && gm.serifu.text_label)

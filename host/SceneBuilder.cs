@@ -79,8 +79,16 @@ namespace GameHost
 		/// <summary>Role of the objects the values name on their own ("objects"): stage objects in a stage scene.</summary>
 		public Role DataRole { get { return SceneTable.IsStage(scene) ? Role.Stage : Role.UI; } }
 
-		/// <summary>A builder for that scene (a table name).</summary>
-		public SceneBuilder(string scene) { this.scene = scene; }
+		/// <summary>The name the scene is loaded by (Application.loadedLevelName): an old name the code
+		/// asked by ("st05", "Sys.Title"), else the table name.</summary>
+		public readonly string loaded;
+
+		/// <summary>A builder for that scene (a table name), asked for by that name.</summary>
+		public SceneBuilder(string scene, string asked = null)
+		{
+			this.scene = scene;
+			loaded = asked == null || string.Equals(asked, scene, StringComparison.OrdinalIgnoreCase) ? scene : asked;
+		}
 
 		/// <summary>The builder of the scene that is loaded now (null before the first).</summary>
 		public static SceneBuilder Current { get; private set; }
@@ -94,7 +102,7 @@ namespace GameHost
 		public void Build()
 		{
 			Current = this;
-			EngineLoop.ActiveSceneName = scene;
+			EngineLoop.ActiveSceneName = loaded;
 			SceneValues values = SceneValues.Load(scene);
 
 			if (scene == "Title") MakePersistent();
@@ -131,7 +139,7 @@ namespace GameHost
 			foreach (Component c in roots) Fill(c);
 
 			foreach (SidePart side in SceneTable.Sides)
-				if (side.scenes.Contains(scene) || (side.scenes.Contains("Stage") && SceneTable.IsStage(scene)))
+				if (side.scenes.Contains(scene) || (SceneTable.IsStage(scene) && (side.scenes.Contains("Stage") || (side.scenes.Contains("stNN") && loaded != scene))))
 					PlaceSide(side);
 
 			values.Apply(this);
@@ -140,10 +148,12 @@ namespace GameHost
 		}
 
 		/// <summary>
-		/// Makes the parts kept across scenes (sound, ads) when no instance of them exists yet.
+		/// Makes the parts kept across scenes (sound, ads) when no instance of them exists yet, with
+		/// their values from Title's scene values (where they are made).
 		/// </summary>
 		public void MakePersistent()
 		{
+			List<string> types = new List<string>();
 			foreach (RootPart part in SceneTable.Persistent)
 			{
 				Type t = SceneTable.ProjectType(part.type);
@@ -158,7 +168,9 @@ namespace GameHost
 				Fill(c);
 				UnityEngine.Object.DontDestroyOnLoad(go);
 				go.SetActive(true);
+				types.Add(part.type);
 			}
+			if (types.Count > 0) SceneValues.Load("Title").ApplyComponents(this, types);
 		}
 
 		/// <summary>Makes a fixed object (camera) with its tag and component.</summary>

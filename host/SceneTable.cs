@@ -107,10 +107,10 @@ namespace GameHost
 		};
 
 		/// <summary>
-		/// Where the side components sit. Not placed (see the notes): StageManager and Door parse the
-		/// scene name as "stNN" (int.Parse of its third character on), which no built scene is called;
-		/// MenuBtn works only next to the old "/Master" and "AdWebViewIcon" objects and nothing calls
-		/// its handlers; CapTest, FontPos and Quest_Keyboard name no scene and nothing calls them.
+		/// Where the side components sit. "stNN" is a stage scene loaded by its old name ("st05"): the
+		/// old-template parts parse that name. Not placed: FontPos (no code), Quest_Keyboard (no
+		/// scene and no caller names it or its answers), Ad.Imobile.ImobileAdBanner (its settings
+		/// come only from the ad framework's calls, which are not in the code).
 		/// </summary>
 		public static readonly SidePart[] Sides = new SidePart[]
 		{
@@ -120,7 +120,8 @@ namespace GameHost
 			new SidePart("Review", new[] { "BadEnding", "TrueEnding" }, "Result_Review"),
 			new SidePart("TwitterBtn", new[] { "BadEnding", "TrueEnding" }, "Result_Obj"),
 			// the old ad and bar layouts: BarManager skips its tool-area message only in StageSelect
-			new SidePart("BarManager", new[] { "StageSelect" }, "BarManager", new[] { "NendAdBanner" }),
+			new SidePart("BarManager", new[] { "StageSelect" }, "BarManager", new[] { "NendAdBanner", "AdWebViewIcon" }),
+			new SidePart("MenuBtn", new[] { "StageSelect" }, "MenuBtn", new[] { "Master" }),
 			new SidePart("MenuBarManager", new[] { "StageSelect" }, "MenuBarManager"),
 			new SidePart("ToolBarManager", new[] { "Stage" }, "ToolBarManager", new[] { "FooterBannerBase", "HeaderBannerBase" }),
 			new SidePart("UiToolBarManager", new[] { "Stage" }, "UiToolBarManager",
@@ -130,6 +131,10 @@ namespace GameHost
 			// the hint web view and hint text view, inside the hint panel
 			new SidePart("HintWebView", new[] { "Stage" }, "UI_Hint_Obj/HintWebView", new[] { "UI Camera" }),
 			new SidePart("UIHintView", new[] { "Stage" }, "UI_Hint_Obj/UIHintView"),
+			// the old template's stage parts and the screenshot helper
+			new SidePart("StageManager", new[] { "stNN" }, "StageManager"),
+			new SidePart("Door", new[] { "stNN" }, "Door"),
+			new SidePart("CapTest", new[] { "Title" }, "CapTest"),
 		};
 
 		/// <summary>Fixed objects some parts find, with their tag and the stand-in component on them.</summary>

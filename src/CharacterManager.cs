@@ -22,7 +22,7 @@ public class CharacterManager : MonoBehaviour {
     //外部から参照する形で実装
     public static string view_mode = "normal";
 
-    Parameter dummy;
+    [SerializeField] Parameter dummy;
 
     public void InitSetting()
     {

@@ -1,0 +1,139 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Zombie battles, game over and the common stage events, played through the host.
+/// </summary>
+public class BattleTests
+{
+	/// <summary>Stage 1 up to the tutorial battle.</summary>
+	static void StageOneBattle()
+	{
+		Play.Boot("Stage01");
+		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "call TutorialScreenClose", "tap St01_Vaccine",
+			"call PreBackBtn", "call PreItemMenuToggle", "call ItemPush Use_Item0", "call PreItemMenuToggle",
+			"tap St01_Soldier", "tap St01_Up_Hand", "call PreTapBtn", "call PreBackBtn", "wait 3",
+			"call PreTapBtn", "call PreBackBtn", "call TutorialBattle01Close");
+	}
+
+	[Fact]
+	public void TheTutorialBattleIsWonByTappingUpToTheZombiesLimit()
+	{
+		StageOneBattle();
+		Assert.True(Play.Obj("Mode01").activeSelf);
+		Play.Do(Enumerable.Repeat("tap Mode01", 29).ToArray());
+		Assert.True(Play.Obj("Mode01").activeSelf);
+
+		Play.Do("tap Mode01", "wait 2");
+		Assert.False(Play.Obj("Mode01").activeSelf);
+		Assert.False(Play.Obj("Zombie").activeSelf);
+		Assert.Equal("St01_Soldier04", Play.Get<SerifuManager>().text_data);
+		Assert.True(Play.Get<GameManager>().clear_flg);
+	}
+
+	[Fact]
+	public void TargetsAreShotOneByOneAndTheThirdWinsTheWave()
+	{
+		Play.Boot("Stage06");
+		Play.Do("wait 5", "call TutorialBattle02Close", "wait 1.5");
+		Assert.True(Play.Obj("Mode02").activeSelf);
+		Play.Do("tap Target_Obj_0", "tap Target_Obj_0", "tap Target_Obj_1");
+		Assert.False(Play.Obj("Target_Obj_0").activeSelf);
+		Assert.True(Play.Obj("Mode02").activeSelf);
+
+		Play.Do("tap Target_Obj_2");
+		Assert.False(Play.Obj("Mode02").activeSelf);
+		// the won wave leads to the next zombie and its battle
+		Play.Do("wait 2.5");
+		Assert.True(Play.Obj("Mode02").activeSelf);
+		Assert.True(Play.Obj("Target_Obj_0").activeSelf);
+	}
+
+	[Fact]
+	public void ABattleLostOnTimeShowsGameOverAndNoNeedsASecondPress()
+	{
+		Play.Boot("Stage06");
+		Play.Do("wait 5", "call TutorialBattle02Close", "wait 1.1", "wait 1.8");
+		Assert.True(Play.Obj("Mode02").activeSelf);
+		Play.Do("wait 0.3", "wait 2.5");
+		Assert.False(Play.Obj("Mode02").activeSelf);
+		Assert.True(Play.Obj("UI_Gameover_Obj").activeSelf);
+		Assert.True(Play.Obj("UI_Gameover_Btn_Frame").activeSelf);
+
+		Play.Do("call GoContinueNo", "wait 2");
+		Assert.False(Play.Get<GameManager>().continue_tgl);
+		Assert.Equal("Stage06", Application.loadedLevelName);
+		Play.Do("call GoContinueNo", "wait 2");
+		Assert.Equal("Title", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void YesOnTheGameOverPanelRetriesTheSameStage()
+	{
+		Play.Boot("Stage06");
+		Play.Do("wait 5", "call TutorialBattle02Close", "wait 6");
+		ManagerSt06 before = Play.Get<ManagerSt06>();
+		Play.Do("call GoContinueYes", "wait 2");
+		Assert.Equal("Stage06", Application.loadedLevelName);
+		Assert.NotSame(before, Play.Get<ManagerSt06>());
+		Assert.False(Play.Obj("UI_Gameover_Obj").activeSelf);
+	}
+
+	/// <summary>Stage 23 from the start to the first heliport leap.</summary>
+	static void HeliportLeap()
+	{
+		Play.Boot("Stage23");
+		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "call PreCenterMove", "call PreTapBtn", "call PreBackBtn", "wait 1.1");
+	}
+
+	[Fact]
+	public void ALeapIsDodgedBySwiping()
+	{
+		HeliportLeap();
+		Assert.True(Play.Obj("Mode03").activeSelf);
+		Play.Do("swipe up", "wait 0.1");
+		Assert.False(Play.Obj("Mode03").activeSelf);
+		// the next leap of the chain follows the won one
+		Play.Do("wait 2.5");
+		Assert.True(Play.Obj("Mode03").activeSelf);
+		Assert.False(Play.Obj("UI_Gameover_Obj").activeSelf);
+	}
+
+	[Fact]
+	public void ALeapNotDodgedEndsTheGame()
+	{
+		HeliportLeap();
+		Play.Do("wait 5");
+		Assert.False(Play.Obj("Mode03").activeSelf);
+		Assert.True(Play.Obj("UI_Gameover_Obj").activeSelf);
+	}
+
+	[Fact]
+	public void TheElevatorMovesToTheFloorBeforeTheScreenIsRead()
+	{
+		Play.Boot("Stage23");
+		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "call PreCenterMove");
+		ScreenManager screen = Play.Get<ScreenManager>();
+		Assert.Equal(10, screen.now_staget);
+		Play.Do("call PreCenterMove");
+		Assert.Equal(screen.f1_staget, screen.now_staget);
+		Play.Do("wait 2");
+		Assert.False(screen.blocker.activeSelf);
+	}
+
+	[Fact]
+	public void SamAppearsAndLeavesInStageTen()
+	{
+		Play.Boot("Stage10");
+		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "tap St10_Coin", "call PreBackBtn",
+			"tap Cmn_Subway_Duct", "call PreTapBtn", "call PreBackBtn",
+			"call PreItemMenuToggle", "call ItemPush Use_Item0", "call PreItemMenuToggle", "tap St10_Duct_Lock");
+		Assert.False(Play.Obj("Cmn_Sam").activeSelf);
+		Play.Do("call PreBackBtn", "wait 2");
+		Assert.True(Play.Obj("Cmn_Sam").activeSelf);
+		Assert.False(Play.Get<ScreenManager>().blocker.activeSelf);
+		Play.Do("call PreTapBtn", "call PreBackBtn");
+		Assert.False(Play.Obj("Cmn_Sam").activeSelf);
+	}
+}
