@@ -127,7 +127,10 @@ public class BattleTests
 	{
 		Play.Boot("Stage10");
 		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "tap St10_Coin", "call PreBackBtn",
-			"tap Cmn_Subway_Duct", "call PreTapBtn", "call PreBackBtn",
+			"tap Cmn_Subway_Duct", "call PreTapBtn");
+		// the line with the Hand event shows the hand
+		Assert.True(Play.Obj("St10_Hand").activeSelf);
+		Play.Do("call PreBackBtn",
 			"call PreItemMenuToggle", "call ItemPush Use_Item0", "call PreItemMenuToggle", "tap St10_Duct_Lock");
 		Assert.False(Play.Obj("Cmn_Sam").activeSelf);
 		Play.Do("call PreBackBtn", "wait 2");

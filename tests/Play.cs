@@ -51,7 +51,8 @@ public static class Play
 		return Get<SerifuManager>().text_label.GetComponent<UILabel>().text;
 	}
 
-	static string Capture(Action action)
+	/// <summary>What the action printed.</summary>
+	public static string Capture(Action action)
 	{
 		TextWriter old = Console.Out;
 		StringWriter output = new StringWriter();

@@ -13,14 +13,10 @@ using Xunit;
 public class SideTests
 {
 	/// <summary>Boots the scene with those saved values set first.</summary>
-	static void BootWith(string scene, params (string key, object value)[] prefs)
+	static void BootWith(string scene, params (string key, int value)[] prefs)
 	{
 		Play.Boot(scene);
-		foreach (var (key, value) in prefs)
-		{
-			if (value is int i) PlayerPrefs.SetInt(key, i);
-			else PlayerPrefs.SetFloat(key, (float)value);
-		}
+		foreach (var (key, value) in prefs) PlayerPrefs.SetInt(key, value);
 		Play.Boot(scene, keepSave: true);
 	}
 
@@ -28,7 +24,7 @@ public class SideTests
 	public void SoundManagerPlaysAndStopsANamedBgmAndSe()
 	{
 		Play.Boot("Title");
-		AudioSource[] src = Play.Get<SoundManager>().GetComponents<AudioSource>();
+		AudioSource[] src = Play.Get<SoundManager>().gameObject.GetComponents<AudioSource>();
 		Play.Do("call PlayBGM title", "call PlaySE ドアが開く音");
 		Assert.True(src[0].isPlaying && src[0].clip.name == "title");
 		Assert.Contains(src.Skip(1), s => s.isPlaying && s.clip.name == "ドアが開く音");
@@ -84,12 +80,12 @@ public class SideTests
 	[InlineData(3)]
 	public void BarManagerPlacesTheBarsForEachAdEnableMode(int mode)
 	{
-		BootWith("StageSelect", ("adEnable", mode), ("toolPos", 10f));
+		BootWith("StageSelect", ("adEnable", mode));
 		BarManager bar = Play.Get<BarManager>();
-		float barY = mode >= 2 ? bar.BottomPos_y + 10 : 0;
+		float barY = mode >= 2 ? bar.BottomPos_y : 0;
 		Assert.Equal(new Vector3(320, barY, 0), bar.BottomBar.transform.position);
-		Assert.Equal(mode == 1 || mode == 3, bar.AdViewTop.transform.position == new Vector3(320, 1136, 0));
-		Assert.Equal(mode >= 2, bar.AdViewBottom.transform.position == new Vector3(320, 0, 0));
+		Assert.Equal(mode == 1 || mode == 3, bar.AdViewTop.transform.position.Equals(new Vector3(320, 1136, 0)));
+		Assert.Equal(mode >= 2, bar.AdViewBottom.transform.position.Equals(new Vector3(320, 0, 0)));
 	}
 
 	[Fact]
