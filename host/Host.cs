@@ -48,7 +48,7 @@ public static class Host
 		if (name == null)
 		{
 			Console.WriteLine("no such scene: " + scene);
-			name = "Title";
+			name = scene = "Title";
 		}
 		// as if the player had passed the title: the sound and ad parts are there from the start
 		new SceneBuilder(name).MakePersistent();
@@ -414,8 +414,9 @@ public static class Host
 	//--------------------------------------------------------
 	/// <summary>
 	/// Prints what is on screen: the scene, the dialogue line, the location, the items held, the
-	/// close-up shown, what covers the screen, the stage objects on screen, the active buttons and
-	/// panels, and the labels and sprite names of active widgets.
+	/// close-up shown, the sounds playing, what covers the screen, the stage objects on screen, the
+	/// active buttons and panels, the labels and sprite names of active widgets, faded sprites and
+	/// the particle effects the code made.
 	/// </summary>
 	static void Look()
 	{
@@ -438,6 +439,8 @@ public static class Host
 				Console.WriteLine("items: " + (items.Count > 0 ? string.Join(", ", items) : "-"));
 			}
 			if (gm != null && gm.up_screen != null && gm.up_screen.state > 0) Console.WriteLine("close-up: " + gm.up_screen.now_up);
+			List<string> sounds = live.SelectMany(g => g.GetComponents<AudioSource>()).Where(s => s.isPlaying && s.clip != null).Select(s => s.clip.name).ToList();
+			if (sounds.Count > 0) Console.WriteLine("playing: " + string.Join(", ", sounds));
 
 			List<string> covers = new List<string>(), objects = new List<string>(), buttons = new List<string>(), panels = new List<string>(), widgets = new List<string>();
 			float w = Screen.width, h = Screen.height;
@@ -459,6 +462,9 @@ public static class Host
 				if (text != null) widgets.Add(g.name + " \"" + text.Replace("\n", "\\n") + "\"");
 				string sprite = Sprite(g);
 				if (sprite != null) widgets.Add(g.name + " [" + sprite + "]");
+				SpriteRenderer sr = g.GetComponents<SpriteRenderer>().FirstOrDefault();
+				if (sr != null && sr.color.a < 1f) widgets.Add(g.name + " alpha " + sr.color.a.ToString("0.00", CultureInfo.InvariantCulture));
+				if (m == null && g.GetComponents<ParticleSystem>().Length > 0) widgets.Add(g.name + " (particles)");
 			}
 			if (covers.Count > 0) Console.WriteLine("covered by: " + string.Join(", ", covers));
 			Console.WriteLine("objects: " + List(objects));

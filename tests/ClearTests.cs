@@ -10,11 +10,7 @@ public class ClearTests
 	/// <summary>Stage 1 from its intro to the clear panel.</summary>
 	static void ClearStageOne()
 	{
-		Play.Boot("Stage01");
-		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "call TutorialScreenClose", "tap St01_Vaccine",
-			"call PreBackBtn", "call PreItemMenuToggle", "call ItemPush Use_Item0", "call PreItemMenuToggle",
-			"tap St01_Soldier", "tap St01_Up_Hand", "call PreTapBtn", "call PreBackBtn", "wait 3",
-			"call PreTapBtn", "call PreBackBtn", "call TutorialBattle01Close");
+		BattleTests.StageOneBattle();
 		Play.Do(Enumerable.Repeat("tap Mode01", 30).ToArray());
 		Play.Do("wait 2", "call PreTapBtn");
 	}

@@ -1,4 +1,3 @@
-using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
@@ -48,7 +47,7 @@ public class SideTests
 	[Fact]
 	public void TwitterBtnOpensTheTweetWithTheServersReply()
 	{
-		BootWith("Result", ("MyScore", 7));
+		Play.Boot("Result");
 		string output = Play.Do("wait 8.1", "call ReviewClose", "call SendTwitterBtn");
 		Stopwatch clock = Stopwatch.StartNew();
 		while (!output.Contains("[open]") && clock.Elapsed.TotalSeconds < 20) output += Play.Do("wait 0.1");
@@ -119,11 +118,11 @@ public class SideTests
 	{
 		Play.Boot("Stage02");
 		Play.Do("drag Scrub 0 -300");
-		GameObject[] effects = EngineLoop.Objects.Where(o => o.name.StartsWith("TouchEffect") && o.transform.parent != null).ToArray();
+		GameObject[] effects = EngineLoop.Objects.Where(o => o.name.StartsWith("TouchEffect")).ToArray();
 		Assert.Equal(new[] { "TouchEffect1", "TouchEffect2" }, effects.Select(o => o.name));
 		Assert.All(effects, o => Assert.Equal("ParticleCamera", o.transform.parent.gameObject.name));
 		Play.Do("wait 5");
-		Assert.DoesNotContain(EngineLoop.Objects, o => o.name.StartsWith("TouchEffect") && o.transform.parent != null);
+		Assert.DoesNotContain(EngineLoop.Objects, o => o.name.StartsWith("TouchEffect"));
 	}
 
 	[Fact]
@@ -151,6 +150,7 @@ public class SideTests
 		Assert.Contains("[webview] show", output);
 		Assert.True(HintWebView.IsView);
 		output = Play.Do("call UIHintView.Init Hint_01", "call UIHintView.TextUpdate Hint_01");
+		Assert.False(Play.Obj("Editor_Button").activeSelf);
 		Assert.Contains("key-------------->Hint_01", output);
 	}
 

@@ -4,11 +4,11 @@ using System;
 /// <summary>The game's server address.</summary>
 public static class ServerExamination
 {
-	/// <summary>Base address: the environment setting GAME_SERVER_URL, else "http://localhost:8080/".</summary>
+	/// <summary>Base address: the environment setting GAME_SERVER_URL, else "http://localhost:8080".</summary>
 	public static string BaseURL {
 		get {
 			string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-			return string.IsNullOrEmpty(url) ? "http://localhost:8080/" : url;
+			return string.IsNullOrEmpty(url) ? "http://localhost:8080" : url;
 		}
 	}
 }
