@@ -44,6 +44,7 @@ public static class Host
 		EngineLoop.Reset();
 		EngineLoop.AutoAddFilter = t => !looking && SceneTable.IsStandIn(t);
 		EngineLoop.SceneLoader = LoadRequested;
+		EngineLoop.SceneInBuild = n => SceneTable.Resolve(n) != null;
 		string name = SceneTable.Resolve(scene);
 		if (name == null)
 		{
@@ -66,15 +67,7 @@ public static class Host
 	/// <summary>The engine asks for a scene (end of frame): the table's scene of that name or old name.</summary>
 	static void LoadRequested(string requested)
 	{
-		string name = SceneTable.Resolve(requested);
-		if (name == null)
-		{
-			// the engine has already cleared the old scene: the host stays in it by building it again
-			string stay = SceneBuilder.Current != null ? SceneBuilder.Current.scene : "Title";
-			Console.WriteLine("no such scene: " + requested + " (staying in " + stay + ")");
-			name = requested = stay;
-		}
-		Load(name, requested);
+		Load(SceneTable.Resolve(requested), requested);
 	}
 
 	/// <summary>One frame; an exception escaping the game code is printed and the host goes on.</summary>

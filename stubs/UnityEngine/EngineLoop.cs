@@ -52,6 +52,9 @@ namespace UnityEngine
 		/// after every object not kept by DontDestroyOnLoad was destroyed. The host builds the scene in it.</summary>
 		public static Action<string> SceneLoader { get; set; }
 
+		/// <summary>Whether a scene is in the build (host sets it); a scene that is not stays unloaded, as in Unity.</summary>
+		public static Func<string, bool> SceneInBuild { get; set; }
+
 		/// <summary>The active scene's name (Application.loadedLevelName).</summary>
 		public static string ActiveSceneName { get; set; } = "";
 
@@ -419,6 +422,11 @@ namespace UnityEngine
 			if (pendingScene is null) return;
 			string scene = pendingScene;
 			pendingScene = null;
+			if (SceneInBuild != null && !SceneInBuild(scene))
+			{
+				Debug.LogError("Scene '" + scene + "' couldn't be loaded because it has not been added to the build settings");
+				return;
+			}
 			foreach (GameObject g in objects.ToArray())
 				if (g.transform.parentT is null && !g.keepOnLoad) DestroyNow(g);
 			FlushDestroys();
