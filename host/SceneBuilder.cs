@@ -407,13 +407,13 @@ namespace GameHost
 
 		/// <summary>
 		/// A new placeholder for a field, named after it. A name that some object made by data or the
-		/// table already has takes that object. When two fields give one name, the UI one (or both) is
+		/// table already has takes that object (a close-up of that name stays the close-up). When two fields give one name, the UI one (or both) is
 		/// qualified by its owner's object name ("UI_Menu_Obj"); a stage field keeps the plain name.
 		/// </summary>
 		GameObject FieldPlaceholder(string name, Component owner, Type ownerType)
 		{
 			foreach (Made m in made)
-				if (m.go && !m.fromField && m.go.name == name) return m.go;
+				if (m.go && !m.fromField && !m.closeUp && m.go.name == name) return m.go;
 
 			Role role = SceneTable.IsStageOwner(ownerType, scene) ? Role.Stage : Role.UI;
 			string ownerName = owner != null ? owner.gameObject.name : "";

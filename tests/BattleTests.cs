@@ -8,7 +8,7 @@ using Xunit;
 public class BattleTests
 {
 	/// <summary>Stage 1 up to the tutorial battle.</summary>
-	public static void StageOneBattle()
+	internal static void StageOneBattle()
 	{
 		Play.Boot("Stage01");
 		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "call TutorialScreenClose", "tap St01_Vaccine",

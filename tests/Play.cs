@@ -14,9 +14,10 @@ public static class Play
 	/// <summary>Starts the scene with an empty save (or keeps the last one) and returns what it printed.</summary>
 	public static string Boot(string scene, bool keepSave = false)
 	{
+		EngineLoop.PrefsPath = Path.Combine(Path.GetTempPath(), "game-tests-prefs.txt");
 		if (!keepSave)
 		{
-			EngineLoop.PrefsPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".txt");
+			File.Delete(EngineLoop.PrefsPath);
 		}
 		return Capture(() => Host.Boot(scene));
 	}
