@@ -231,20 +231,20 @@ namespace GameHost
 		public Made Info(GameObject go) { return go != null && info.TryGetValue(go, out Made m) ? m : null; }
 
 		/// <summary>An object of the scene by name (one this builder made and did not make from a field,
-		/// or else any live object; close-ups only when asked), null when none.</summary>
-		public GameObject Named(string name, bool closeUps = true)
+		/// or else any live object; never a close-up, which has its own list), null when none.</summary>
+		public GameObject Named(string name)
 		{
 			foreach (Made m in made)
-				if (m.go && !m.fromField && (closeUps || !m.closeUp) && m.go.name == name) return m.go;
+				if (m.go && !m.fromField && !m.closeUp && m.go.name == name) return m.go;
 			foreach (Made m in made)
-				if (m.go && (closeUps || !m.closeUp) && m.go.name == name) return m.go;
+				if (m.go && !m.closeUp && m.go.name == name) return m.go;
 			return null;
 		}
 
 		/// <summary>The object of that name, or a new root placeholder of that role.</summary>
-		public GameObject FindOrCreate(string name, Role role, bool closeUps = true)
+		public GameObject FindOrCreate(string name, Role role)
 		{
-			GameObject go = Named(name, closeUps);
+			GameObject go = Named(name);
 			return go != null ? go : NewObject(name, null, role, false);
 		}
 
