@@ -173,15 +173,15 @@ namespace GameHost
 		static readonly HashSet<string> standInNames = new HashSet<string>
 		{
 			"UIRect", "UIWidget", "UIBasicSprite", "UISprite", "UI2DSprite", "UILabel", "UIPanel", "UIScrollView",
-			"UICenterOnChild", "UIScrollBar", "UIProgressBar", "UIButton", "UIButtonColor", "UIAnchor", "UISpriteData",
+			"UICenterOnChild", "UIScrollBar", "UIButton", "UIAnchor", "UISpriteData",
 			"UITweener", "TweenAlpha", "TweenColor", "TweenPosition", "TweenScale",
-			"tk2dSprite", "tk2dBaseSprite", "AudioController", "WebViewObject", "IMobileSdkAdsUnityPlugin",
+			"tk2dSprite", "AudioController", "WebViewObject", "IMobileSdkAdsUnityPlugin",
 			"AdManager", "AdType", "AdEscapeBaner", "ActPackage", "SceneMerge", "PublicMethod", "ServerExamination",
 			"NGUIComponents",
 		};
 
 		/// <summary>Stand-in bases: a type deriving from one of these is a stand-in too (no project class does).</summary>
-		static readonly string[] standInBases = { "UIRect", "UITweener", "tk2dBaseSprite", "WebViewObject" };
+		static readonly string[] standInBases = { "UIRect", "UITweener", "WebViewObject" };
 
 		/// <summary>True for a stand-in type (an outside library, including the engine), false for a project class.</summary>
 		public static bool IsStandIn(Type t)

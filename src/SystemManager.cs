@@ -657,8 +657,8 @@ public class SystemManager : MonoBehaviour
         {
 			AudioController.Play("item_get");
 			UpscreenShow(name, "ItemUp");
-			// itemup_flg is set after the call, so the first item shown uses Show and later ones
-			// use Change.
+			// itemup_flg is set after the call, so the first item shown uses Show and later ones,
+			// while the close-up stays open, use Change (UpscreenClose clears it).
 			itemup_flg = true;
 		}
 		// 獲得テキストを表示しない場合

@@ -23,13 +23,6 @@ namespace UnityEngine
 		{
 			return button == 0 && EngineLoop.pointerSet && EngineLoop.pointerPhase == TouchPhase.Began;
 		}
-
-		/// <summary>True while the pointer is held (set for this frame and not Ended), button 0 only.</summary>
-		public static bool GetMouseButton(int button)
-		{
-			return button == 0 && EngineLoop.pointerSet && EngineLoop.pointerPhase != TouchPhase.Ended
-				&& EngineLoop.pointerPhase != TouchPhase.Canceled;
-		}
 	}
 
 	/// <summary>

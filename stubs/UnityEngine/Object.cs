@@ -94,12 +94,6 @@ namespace UnityEngine
 		/// <summary>The first component of type T (or a subtype) on the same GameObject.</summary>
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 
-		/// <summary>Calls the method on every MonoBehaviour of the GameObject (see GameObject.SendMessage).</summary>
-		public void SendMessage(string methodName) { go.SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-		/// <summary>Calls the method with one argument on every MonoBehaviour of the GameObject.</summary>
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-
 		/// <summary>Calls the method on every MonoBehaviour of the GameObject, with the given receiver rule.</summary>
 		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, null, options); }
 
