@@ -87,7 +87,7 @@ public class SerifuManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// テキストを表示する
+	/// テキストを表示する（テキストフレームも表示する）
 	/// </summary>
 	/// <param name="num">表示する行（-1 の場合は text_cnt のまま）</param>
 	public void TextChange(int num)
@@ -96,6 +96,7 @@ public class SerifuManager : MonoBehaviour
 		{
 			text_cnt = num;
 		}
+		text_frame.SetActive(true);
 		text_label.GetComponent<UILabel>().text = Now().text;
 		text_close = Now().close;
 	}

@@ -457,12 +457,12 @@ public class SystemManager : MonoBehaviour
 
 	/// <summary>
 	/// テキストスクリーンを前のテキストに戻して表示する
-	/// state：1	テキスト欄、単独表示
+	/// state：0、1	テキスト欄、単独表示
 	/// それ以外	前のテキストへ戻る
 	/// </summary>
 	public void UpscreenBack()
 	{
-		if(up_screen.state == 1)
+		if(up_screen.state <= 1)
         {
 			// テキスト欄を閉じる処理
 			UpscreenClose();

@@ -60,7 +60,6 @@ public class UpscreenManager : MonoBehaviour {
 	}
 
 	public void Back() {
-		// Needs at least one entry. With an empty multi_up, count is -1 and RemoveAt throws.
 		int count = multi_up.Count - 1;
 		// now_up処理
 		GimmicHide(now_up);	// 隠すupScreen指定.

@@ -156,4 +156,23 @@ public class StageTests
 		Assert.NotEqual(second, Play.Text());
 		Assert.Equal(2, serifu.text_cnt);
 	}
+
+	[Fact]
+	public void ALineShownAgainIsVisibleAndClosesWithNoCloseUpOpen()
+	{
+		Play.Boot("Stage06");
+		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "tap St06_Pipe", "call PreTapBtn", "call PreBackBtn", "tap St06_Barricade",
+			"call PreItemMenuToggle", "call ItemPush Use_Item0", "call ItemPush Use_Item0", "call PreBackBtn");
+		SerifuManager serifu = Play.Get<SerifuManager>();
+		Assert.Equal("St06_Barricade", serifu.text_data);
+		Assert.True(serifu.text_frame.activeSelf);
+
+		Play.Do("call PreTapBtn", "call PreBackBtn");
+		Play.Get<GameManager>().SerifuShow("St06_Barricade");
+		Assert.True(serifu.text_frame.activeSelf);
+		string closed = Play.Do("call PreTapBtn", "call PreBackBtn");
+		Assert.DoesNotContain("error", closed);
+		Assert.False(serifu.text_frame.activeSelf);
+		Assert.Equal(0, Play.Get<UpscreenManager>().state);
+	}
 }
