@@ -142,10 +142,17 @@ public static class Host
 				return;
 			}
 		}
-		if (!go.activeInHierarchy) Console.WriteLine("(" + name + " is not on screen)");
+		Vector3 p = ScreenPoint(go);
+		// off the screen (inside a close-up that is not shown): no touch reaches it
+		bool off = p.x < 0 || p.x > Screen.width || p.y < 0 || p.y > Screen.height;
+		if (!go.activeInHierarchy || off) Console.WriteLine("(" + name + " is not on screen)");
 		else if (SceneBuilder.Current?.Info(go) is Made m && m.role == Role.UI && go.GetComponents<Collider>().Length == 0)
 			Console.WriteLine("(" + name + " is a UI part: its button is pressed with call METHOD)");
-		Vector3 p = ScreenPoint(go);
+		if (off)
+		{
+			Frame();
+			return;
+		}
 		SetPointer(p, TouchPhase.Began);
 		Frame();
 		SetPointer(p, TouchPhase.Ended);

@@ -235,9 +235,17 @@ namespace GameHost
 		public GameObject Named(string name)
 		{
 			foreach (Made m in made)
-				if (m.go && !m.fromField && !m.closeUp && m.go.name == name) return m.go;
+				if (m.go && !m.fromField && !m.upRoot && m.go.name == name) return m.go;
 			foreach (Made m in made)
-				if (m.go && !m.closeUp && m.go.name == name) return m.go;
+				if (m.go && !m.upRoot && m.go.name == name) return m.go;
+			return null;
+		}
+
+		/// <summary>The close-up of that name (a child of "UpScreen"), null when none.</summary>
+		public GameObject CloseUp(string name)
+		{
+			foreach (Made m in made)
+				if (m.go && m.upRoot && m.go.name == name) return m.go;
 			return null;
 		}
 
@@ -413,7 +421,7 @@ namespace GameHost
 		GameObject FieldPlaceholder(string name, Component owner, Type ownerType)
 		{
 			foreach (Made m in made)
-				if (m.go && !m.fromField && !m.closeUp && m.go.name == name) return m.go;
+				if (m.go && !m.fromField && !m.upRoot && m.go.name == name) return m.go;
 
 			Role role = SceneTable.IsStageOwner(ownerType, scene) ? Role.Stage : Role.UI;
 			string ownerName = owner != null ? owner.gameObject.name : "";
