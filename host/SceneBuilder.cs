@@ -16,7 +16,8 @@
 // Places: stage objects (fields of the stage manager, the commons, the battle and the puzzles, the
 // objects the values name) get tag "Touch" and a collider; every object gets its own cell of a
 // 4-pixel grid from (60, 1100); close-ups sit at x = 10000 until shown at (0, 0), their insides a
-// few pixels off; the blockers and the fade cover the screen in front, the swipe area at the back.
+// few pixels off; the blockers and the fade cover the screen in front, the swipe area at the back;
+// an object whose local position the values give ("positions") keeps it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -50,6 +51,8 @@ namespace GameHost
 		public bool wantActive = true;
 		/// <summary>Placed by hand (camera, covers, close-ups): the grid leaves it alone.</summary>
 		public bool placed;
+		/// <summary>Its local position comes from the values ("positions"): the grid leaves its place alone.</summary>
+		public bool positioned;
 		/// <summary>A close-up (child of "UpScreen") or inside one.</summary>
 		public bool closeUp;
 		/// <summary>A close-up itself (a direct child of "UpScreen").</summary>
@@ -515,6 +518,7 @@ namespace GameHost
 					m.go.tag = "Touch";
 					if (m.go.GetComponents<Collider>().Length == 0) m.go.AddComponent(typeof(Collider));
 				}
+				if (m.positioned) continue;
 				if (m.closeUp)
 				{
 					int k = closeUpChild++;

@@ -173,7 +173,7 @@ namespace GameHost
 		static readonly HashSet<string> standInNames = new HashSet<string>
 		{
 			"UIRect", "UIWidget", "UIBasicSprite", "UISprite", "UI2DSprite", "UILabel", "UIPanel", "UIScrollView",
-			"UICenterOnChild", "UIScrollBar", "UIButton", "UIAnchor", "UISpriteData",
+			"UICenterOnChild", "UIScrollBar", "UIButton", "UIAnchor", "UISpriteData", "UIDragObject",
 			"UITweener", "TweenAlpha", "TweenColor", "TweenPosition", "TweenScale",
 			"tk2dSprite", "AudioController", "WebViewObject", "IMobileSdkAdsUnityPlugin",
 			"AdManager", "AdType", "AdEscapeBaner", "ActPackage", "SceneMerge", "PublicMethod", "ServerExamination",

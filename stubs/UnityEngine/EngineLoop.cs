@@ -34,6 +34,8 @@ namespace UnityEngine
 		internal static Vector3 pointerPos;
 		/// <summary>The object the pointer went down on; it gets OnMouseDrag while the pointer moves.</summary>
 		private static GameObject mouseTarget;
+		/// <summary>The pointer position of the last mouse message (for NGUI's drag delta).</summary>
+		private static Vector3 mouseLast;
 		private const double Epsilon = 1e-4;
 
 		/// <summary>A method to call by name at a clock time.</summary>
@@ -188,11 +190,15 @@ namespace UnityEngine
 			{
 				Component hit = Physics.FrontMost(pointerPos);
 				mouseTarget = hit is null ? null : hit.go;
+				mouseLast = pointerPos;
 				if (mouseTarget is not null) mouseTarget.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
 			}
 			else if (pointerPhase == TouchPhase.Moved)
 			{
 				if (mouseTarget) mouseTarget.SendMessage("OnMouseDrag", null, SendMessageOptions.DontRequireReceiver);
+				// what NGUI's camera sends the pressed object: OnDrag with the move since the last frame
+				if (mouseTarget) mouseTarget.SendMessage("OnDrag", new Vector2(pointerPos.x - mouseLast.x, pointerPos.y - mouseLast.y), SendMessageOptions.DontRequireReceiver);
+				mouseLast = pointerPos;
 			}
 			else if (pointerPhase == TouchPhase.Ended || pointerPhase == TouchPhase.Canceled)
 				mouseTarget = null;
