@@ -306,6 +306,13 @@ public static class Host
 	/// </summary>
 	static void Call(string method, string arg)
 	{
+		// a method that buttons name runs only while one of them can be pressed
+		List<GameObject> buttons = Buttons(method);
+		if (buttons.Count > 0 && !buttons.Any(Pressable))
+		{
+			Console.WriteLine("refused: no " + method + " button is on screen");
+			return;
+		}
 		List<(Component comp, MethodInfo m)> found = new List<(Component, MethodInfo)>();
 		MethodInfo otherArity = null;
 		int dot = method.LastIndexOf('.');
@@ -313,7 +320,8 @@ public static class Host
 		method = method.Substring(dot + 1);
 		foreach (GameObject g in EngineLoop.Objects.ToArray())
 		{
-			if (!g.activeInHierarchy) continue;
+			// a button's onClick reaches its target component wherever that sits
+			if (!g.activeInHierarchy && buttons.Count == 0) continue;
 			foreach (Component c in g.GetComponents<Component>())
 			{
 				if (!(c is MonoBehaviour) || !SceneTable.IsProject(c.GetType()) || (cls != null && c.GetType().Name != cls)) continue;
@@ -362,6 +370,24 @@ public static class Host
 		Frame();
 	}
 
+	/// <summary>The scene's button objects whose onClick calls the method (typed as "call" takes it).</summary>
+	static List<GameObject> Buttons(string method)
+	{
+		SceneBuilder b = SceneBuilder.Current;
+		return b == null ? new List<GameObject>() : b.buttons.Where(x => x.method == method && x.go).Select(x => x.go).ToList();
+	}
+
+	/// <summary>
+	/// True when a player could press the object: active, every collider on it enabled, and the
+	/// fade not covering the screen.
+	/// </summary>
+	static bool Pressable(GameObject go)
+	{
+		if (!go.activeInHierarchy || go.GetComponents<Collider>().Any(c => !c.enabled) || go.GetComponents<Collider2D>().Any(c => !c.enabled)) return false;
+		return !EngineLoop.Objects.Any(g => g.activeInHierarchy && SceneBuilder.ProjectComponent(g, typeof(UI_Fade)) != null
+			&& g.GetComponents<Collider2D>().Any(c => c.enabled));
+	}
+
 	/// <summary>True when the method can be called with no argument, or with one.</summary>
 	static bool Arity(MethodInfo m, bool withArg)
 	{
@@ -387,7 +413,7 @@ public static class Host
 		{
 			GameObject go = Find(arg);
 			if (go == null) { Console.WriteLine("no object named " + arg); return false; }
-			if (!go.activeInHierarchy) { Console.WriteLine("refused: " + arg + " is not on screen"); return false; }
+			if (!go.activeInHierarchy || !Pressable(go)) { Console.WriteLine("refused: " + arg + " is not on screen"); return false; }
 			if (t == typeof(GameObject)) { value = go; return true; }
 			value = t == typeof(Transform) ? go.transform : go.GetComponents<Component>().FirstOrDefault(x => t.IsInstanceOfType(x));
 			if (value == null) { Console.WriteLine(arg + " has no " + t.Name); return false; }
@@ -471,6 +497,13 @@ public static class Host
 			Console.WriteLine("buttons: " + List(buttons));
 			Console.WriteLine("panels: " + List(panels));
 			Console.WriteLine("widgets: " + List(widgets));
+			if (b != null && b.buttons.Count > 0)
+			{
+				// the methods that can be pressed now, each with its buttons
+				List<string> press = b.buttons.Where(x => x.go && Pressable(x.go)).GroupBy(x => x.method)
+					.Select(x => x.Key + " (" + string.Join(", ", x.Select(y => y.go.name)) + ")").ToList();
+				Console.WriteLine("press: " + List(press));
+			}
 		}
 		finally { looking = false; }
 	}

@@ -68,6 +68,9 @@ namespace GameHost
 		const float Cell = 4f, GridX = 60f, GridY = 1100f;
 		const int Columns = 140;
 
+		/// <summary>The scene's buttons: each button object and the method its onClick calls.</summary>
+		public readonly List<(GameObject go, string method)> buttons = new List<(GameObject, string)>();
+
 		/// <summary>The scene's table name.</summary>
 		public readonly string scene;
 		/// <summary>Everything this builder made, in order.</summary>

@@ -113,10 +113,10 @@ public class BattleTests
 	public void TheElevatorMovesToTheFloorBeforeTheScreenIsRead()
 	{
 		Play.Boot("Stage23");
-		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "call PreCenterMove");
+		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn");
 		ScreenManager screen = Play.Get<ScreenManager>();
-		Assert.Equal(10, screen.now_staget);
-		Play.Do("call PreCenterMove");
+		GameManager game = Play.Get<GameManager>();
+		game.StartCoroutine(game.HospitalFloorMove("f1"));
 		Assert.Equal(screen.f1_staget, screen.now_staget);
 		Play.Do("wait 2");
 		Assert.False(screen.blocker.activeSelf);

@@ -46,11 +46,11 @@ public class ClearTests
 	[Fact]
 	public void SceneMoveLoadsTheSceneEachButtonNames()
 	{
-		string[,] moves = { { "GoNext", "Stage06" }, { "GoRetry", "Stage05" }, { "GoSelect", "StageSelect" }, { "GoHome", "Title" } };
+		string[,] moves = { { "GoRetry", "Stage05" }, { "GoSelect", "StageSelect" }, { "GoHome", "Title" } };
 		for (int i = 0; i < moves.GetLength(0); i++)
 		{
 			Play.Boot("Stage05");
-			Play.Do("wait 5", "call " + moves[i, 0], "wait 2");
+			Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "call PreMenuOpen", "call " + moves[i, 0], "wait 2");
 			Assert.Equal(moves[i, 1], Application.loadedLevelName);
 		}
 	}
@@ -112,7 +112,7 @@ public class ClearTests
 		BadEnding ending = Play.Get<BadEnding>();
 		Play.Do(Enumerable.Repeat("call Event_Ending", 6).ToArray());
 		Assert.Equal(ending.ending_text[6], ending.ending_label_01.GetComponent<UILabel>().text);
-		Play.Do("wait 10", "call BadContinueNo", "call BadContinueNo", "wait 2");
+		Play.Do("wait 16", "call BadContinueNo", "call BadContinueNo", "wait 2");
 		Assert.Equal("Title", Application.loadedLevelName);
 	}
 

@@ -68,7 +68,7 @@ public class DataTests
 	public void AHintOpensForTheStageAndClosesAtItsExit()
 	{
 		Play.Boot("Stage05");
-		Play.Do("wait 5", "call PreHintOpen", "call PreHint_01", "wait 3");
+		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "call PreHintOpen", "call PreHint_01", "wait 3");
 		HintSetting.Data data = Resources.Load<HintSetting>("HintSetting").data.Single(d => d.name == "Hint_010_5");
 		UILabel label = Play.Get<UI_Hint>().hint_label;
 		Assert.Equal(data.param[0].text, label.text);

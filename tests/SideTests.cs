@@ -37,7 +37,7 @@ public class SideTests
 	public void ReviewOpensTheStoreTheReportMailAndMoreApps()
 	{
 		Play.Boot("Result");
-		string output = Play.Do("wait 8.1", "call PreReview", "call PreReport", "call PreAsobi");
+		string output = Play.Do("wait 8.1", "call PreReview", "call PreReport", "call ReviewClose", "call PreAsobi");
 		Assert.Contains("[open] http://store.example/review", output);
 		Assert.Contains("[open] mailto:support@game.example?subject=", output);
 		Assert.Contains("[open] http://apps.example/more", output);
@@ -145,7 +145,7 @@ public class SideTests
 	public void HintViewsLoadTheWebHintAndTheDownloadedOne()
 	{
 		Play.Boot("Stage05");
-		string output = Play.Do("wait 5", "call PreHintOpen", "call HintWebView.Init 5", "call HintWebView.Show");
+		string output = Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "call PreHintOpen", "call HintWebView.Init 5", "call HintWebView.Show");
 		Assert.Contains("[webview] load " + ServerExamination.BaseURL + "/hint.php?os=android&stage=5&adenable=adon&answer=on", output);
 		Assert.Contains("[webview] show", output);
 		Assert.True(HintWebView.IsView);
@@ -190,11 +190,11 @@ public class SideTests
 	public void MenuBtnGoesHomeOrToStageSelect()
 	{
 		Play.Boot("StageSelect");
-		string output = Play.Do("call HomeBtnGo", "wait 1");
+		string output = Play.Do("wait 13", "tap MenuBarManager", "call HomeBtnGo", "wait 1");
 		Assert.Contains("SendMessage iconDestory has no receiver", output);
 		Assert.Equal("Title", Application.loadedLevelName);
 		Play.Boot("StageSelect");
-		Play.Do("call SelectBtnGo", "wait 1");
+		Play.Do("wait 13", "tap MenuBarManager", "call SelectBtnGo", "wait 1");
 		Assert.Equal("StageSelect", Application.loadedLevelName);
 	}
 

@@ -170,7 +170,7 @@ public class StageTests
 		Play.Do("call PreTapBtn", "call PreBackBtn");
 		Play.Get<GameManager>().SerifuShow("St06_Barricade");
 		Assert.True(serifu.text_frame.activeSelf);
-		string closed = Play.Do("call PreTapBtn", "call PreBackBtn");
+		string closed = Play.Do("wait 0.1", "call PreTapBtn", "call PreBackBtn");
 		Assert.DoesNotContain("error", closed);
 		Assert.False(serifu.text_frame.activeSelf);
 		Assert.Equal(0, Play.Get<UpscreenManager>().state);
