@@ -83,11 +83,11 @@ public class DataTests
 	{
 		Assert.Contains("358", Resources.Load<HintSetting>("HintSetting").data.Single(d => d.name == "Hint_030_8").param[0].text);
 		Play.Boot("Stage08");
-		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "tap InputTenkey_01", "wait 0.2", "tap InputTenkey_02", "wait 0.2", "tap InputTenkey_03", "wait 0.3");
+		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "tap St08_Lock", "tap InputTenkey_01", "wait 0.2", "tap InputTenkey_02", "wait 0.2", "tap InputTenkey_03", "wait 0.3");
 		Assert.Equal("Input_Ng", Play.Get<SerifuManager>().text_data);
 
 		Play.Boot("Stage08");
-		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "tap InputTenkey_03", "wait 0.2", "tap InputTenkey_05", "wait 0.2", "tap InputTenkey_08", "wait 0.3");
+		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "tap St08_Lock", "tap InputTenkey_03", "wait 0.2", "tap InputTenkey_05", "wait 0.2", "tap InputTenkey_08", "wait 0.3");
 		Assert.Equal("Input_Clear", Play.Get<SerifuManager>().text_data);
 	}
 
