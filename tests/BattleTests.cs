@@ -127,6 +127,7 @@ public class BattleTests
 	{
 		Play.Boot("Stage10");
 		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "tap St10_Coin", "call PreBackBtn",
+			"tap St10_Lock", "call PreBackBtn", "tap St10_Move", "wait 2.1", "tap St10_Move", "wait 2.1", "tap St10_Move", "wait 3.6", "call PreBackBtn",
 			"tap Cmn_Subway_Duct", "call PreTapBtn");
 		// the line with the Hand event shows the hand
 		Assert.True(Play.Obj("St10_Hand").activeSelf);
