@@ -126,15 +126,15 @@ public class BattleTests
 	public void SamAppearsAndLeavesInStageTen()
 	{
 		Play.Boot("Stage10");
-		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "tap St10_Coin", "call PreBackBtn",
-			"tap St10_Lock", "call PreBackBtn", "tap St10_Move", "wait 2.1", "tap St10_Move", "wait 2.1", "tap St10_Move", "wait 3.6", "call PreBackBtn",
-			"tap Cmn_Subway_Duct", "call PreTapBtn");
+		Play.Do("wait 5", "call PreBackBtn", "tap St10_Coin", "call PreTapBtn", "call PreBackBtn",
+			"tap St10_Lock", "call PreTapBtn", "call PreBackBtn", "tap St10_Move", "wait 2.1", "tap St10_Move", "wait 2.1", "tap St10_Move", "wait 3.6",
+			"call PreTapBtn", "call PreBackBtn", "tap Cmn_Subway_Duct", "call PreTapBtn");
 		// the line with the Hand event shows the hand
 		Assert.True(Play.Obj("St10_Hand").activeSelf);
-		Play.Do("call PreBackBtn",
+		Play.Do("call PreTapBtn", "call PreBackBtn",
 			"call PreItemMenuToggle", "call ItemPush Use_Item0", "call PreItemMenuToggle", "tap St10_Duct_Lock");
 		Assert.False(Play.Obj("Cmn_Sam").activeSelf);
-		Play.Do("call PreBackBtn", "wait 2");
+		Play.Do("call PreTapBtn", "call PreBackBtn", "wait 2");
 		Assert.True(Play.Obj("Cmn_Sam").activeSelf);
 		Assert.False(Play.Get<ScreenManager>().blocker.activeSelf);
 		Play.Do("call PreTapBtn", "call PreBackBtn");
