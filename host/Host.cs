@@ -340,6 +340,7 @@ public static class Host
 			{
 				if (!Argument(ps[0].ParameterType, arg, out args[0])) return;
 			}
+			else if (ps[i].IsDefined(typeof(ParamArrayAttribute), false)) args[i] = Array.CreateInstance(ps[i].ParameterType.GetElementType(), 0);
 			else args[i] = ps[i].HasDefaultValue ? ps[i].DefaultValue : (ps[i].ParameterType.IsValueType ? Activator.CreateInstance(ps[i].ParameterType) : null);
 		}
 		try
@@ -355,11 +356,11 @@ public static class Host
 		Frame();
 	}
 
-	/// <summary>True when the method can be called with no argument, or with one.</summary>
+	/// <summary>True when the method can be called with no argument, or with one (a params array may stay empty).</summary>
 	static bool Arity(MethodInfo m, bool withArg)
 	{
 		ParameterInfo[] ps = m.GetParameters();
-		int required = ps.Count(p => !p.HasDefaultValue && !p.IsOptional);
+		int required = ps.Count(p => !p.HasDefaultValue && !p.IsOptional && !p.IsDefined(typeof(ParamArrayAttribute), false));
 		return withArg ? ps.Length >= 1 && required <= 1 : required == 0;
 	}
 
@@ -408,8 +409,8 @@ public static class Host
 	/// <summary>
 	/// Prints what is on screen: the scene, the dialogue line, the location, the items held, the
 	/// close-up shown, the sounds playing, what covers the screen, the stage objects on screen, the
-	/// active buttons and panels, the labels and sprite names of active widgets, faded sprites and
-	/// the particle effects the code made.
+	/// active buttons and panels, the labels and sprite names of active widgets, faded sprites,
+	/// the particle effects the code made, and where the bars are.
 	/// </summary>
 	static void Look()
 	{
@@ -464,9 +465,25 @@ public static class Host
 			Console.WriteLine("buttons: " + List(buttons));
 			Console.WriteLine("panels: " + List(panels));
 			Console.WriteLine("widgets: " + List(widgets));
+			// the bars: the anchors UI_Toolbar.Init_Height sets, where the bar managers put the bars and ad views
+			List<string> bars = new List<string>();
+			foreach (GameObject o in gm?.ui?.tool != null ? new[] { gm.ui.tool.top.obj, gm.ui.tool.bottom.obj } : new GameObject[0])
+			{
+				UI2DSprite s = o ? o.GetComponents<UI2DSprite>().FirstOrDefault() : null;
+				if (s != null) bars.Add(o.name + " anchors " + s.topAnchor.absolute + "/" + s.bottomAnchor.absolute);
+			}
+			foreach (GameObject g in live.Where(g => barNames.Contains(g.name)))
+			{
+				UIAnchor a = g.GetComponents<UIAnchor>().FirstOrDefault();
+				bars.Add(g.name + (a != null ? " offset " + a.pixelOffset.y.ToString(CultureInfo.InvariantCulture) : " " + g.transform.position));
+			}
+			if (bars.Count > 0) Console.WriteLine("bars: " + string.Join(", ", bars));
 		}
 		finally { looking = false; }
 	}
+
+	/// <summary>The bars and ad views the bar managers place (StageSelect's and the stages').</summary>
+	static readonly string[] barNames = { "BottomBar", "AdViewTop", "AdViewBottom", "FooterBannerBase", "HeaderBannerBase", "TopToolbar", "BottomToolbarAnchor", "BottomCursorbarAnchor" };
 
 	/// <summary>The names, or "-".</summary>
 	static string List(List<string> names) { return names.Count > 0 ? string.Join(", ", names) : "-"; }

@@ -190,7 +190,7 @@ namespace GameHost
 		/// <summary>Places a side component on its object, after the objects its code finds.</summary>
 		void PlaceSide(SidePart side)
 		{
-			Type t = SceneTable.ProjectType(side.type);
+			Type t = SceneTable.AnyType(side.type);
 			if (t == null) return;
 			if (side.needsAsset.Length > 0 && !AssetLoads(side.needsAsset)) return;
 			foreach (string find in side.finds)

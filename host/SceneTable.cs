@@ -27,7 +27,7 @@ namespace GameHost
 	/// </summary>
 	public sealed class SidePart
 	{
-		/// <summary>Project class name.</summary>
+		/// <summary>Project class name (or a stand-in the object carries in the scene).</summary>
 		public string type;
 		/// <summary>Scene names, or "Stage" for every stage scene.</summary>
 		public string[] scenes;
@@ -109,8 +109,8 @@ namespace GameHost
 		/// <summary>
 		/// Where the side components sit. "stNN" is a stage scene loaded by its old name ("st05"): the
 		/// old-template parts parse that name. Not placed: FontPos (no code), Quest_Keyboard (no
-		/// scene and no caller names it or its answers), Ad.Imobile.ImobileAdBanner (its settings
-		/// come only from the ad framework's calls, which are not in the code).
+		/// scene and no caller names it or its answers), Ad.Imobile.ImobileAdBanner (the ad manager
+		/// makes it, as the ad framework does).
 		/// </summary>
 		public static readonly SidePart[] Sides = new SidePart[]
 		{
@@ -123,6 +123,10 @@ namespace GameHost
 			new SidePart("BarManager", new[] { "StageSelect" }, "BarManager", new[] { "NendAdBanner", "AdWebViewIcon" }),
 			new SidePart("MenuBtn", new[] { "StageSelect" }, "MenuBtn", new[] { "Master" }),
 			new SidePart("MenuBarManager", new[] { "StageSelect" }, "MenuBarManager"),
+			// the ad framework's views on the objects those bar managers message
+			new SidePart("AdView", new[] { "StageSelect" }, "AdViewTop"),
+			new SidePart("AdView", new[] { "StageSelect" }, "AdViewBottom"),
+			new SidePart("AdIconView", new[] { "StageSelect" }, "AdWebViewIcon"),
 			new SidePart("ToolBarManager", new[] { "Stage" }, "ToolBarManager", new[] { "FooterBannerBase", "HeaderBannerBase" }),
 			new SidePart("UiToolBarManager", new[] { "Stage" }, "UiToolBarManager",
 				new[] { "BottomToolbar", "BottomCursorbar", "TopToolbar", "FooterBannerBase", "BottomToolbarAnchor", "BottomCursorbarAnchor" }),
@@ -176,7 +180,7 @@ namespace GameHost
 			"UICenterOnChild", "UIScrollBar", "UIButton", "UIAnchor", "UISpriteData",
 			"UITweener", "TweenAlpha", "TweenColor", "TweenPosition", "TweenScale",
 			"tk2dSprite", "AudioController", "WebViewObject", "IMobileSdkAdsUnityPlugin",
-			"AdManager", "AdType", "AdEscapeBaner", "ActPackage", "SceneMerge", "PublicMethod", "ServerExamination",
+			"AdManager", "AdType", "AdEscapeBaner", "ActPackage", "AdView", "AdIconView", "SceneMerge", "PublicMethod", "ServerExamination",
 			"NGUIComponents",
 		};
 

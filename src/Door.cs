@@ -59,7 +59,7 @@ public class Door : MonoBehaviour {
 		}else if(ClearFlg == false){	//->ClearFlgがfalseのときにクリア不可
 			// When not cleared, the character's bad face and the SerifuUp upscreen are shown.
 			CM.CharaFaceChange("serifu_chara_bad");
-			BtnManager.SendMessage("UpScreen", "SerifuUp");
+			Manager.GetComponent<GameManager>().UpscreenShow("SerifuUp");
 		}
 	}
 }

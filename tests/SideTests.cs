@@ -94,9 +94,23 @@ public class SideTests
 		MenuBarManager menu = Play.Get<MenuBarManager>();
 		string output = Play.Do("wait 13.1", "tap MenuBarManager");
 		Assert.True(menu.MenuBg.activeSelf);
-		Assert.Equal(3, output.Split("SendMessage VisibilityOff has no receiver").Length - 1);
+		Assert.Equal(new[] { "[ad] icon AdWebViewIcon hide", "[ad] view AdViewTop hide", "[ad] view AdViewBottom hide" }, output.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("[ad]")));
 		Play.Do("tap MenuBarManager");
 		Assert.False(menu.MenuBg.activeSelf);
+	}
+
+	[Fact]
+	public void TheImobileBannerOfASpotIsMadeOnceThenShownAndHiddenByItsView()
+	{
+		Play.Boot("Stage05");
+		string output = Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "call PreMenuOpen", "wait 1", "call PreMenuClose");
+		string[] imobile = output.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("[imobile] show") || l.StartsWith("[imobile] view")).ToArray();
+		// the plug-in's view ids go on counting from the runs before
+		int v = int.Parse(imobile[0].Substring(imobile[0].LastIndexOf(' ') + 1));
+		Assert.Equal(new[] {
+			$"[imobile] show BANNER  CENTER BOTTOM -> view {v}", $"[imobile] show BANNER  CENTER BOTTOM -> view {v + 1}",
+			$"[imobile] view {v} hide", $"[imobile] view {v + 1} hide", $"[imobile] show MEDIUM_RECTANGLE  CENTER BOTTOM -> view {v + 2}",
+			$"[imobile] view {v} show", $"[imobile] view {v + 1} show", $"[imobile] view {v + 2} hide" }, imobile);
 	}
 
 	[Fact]
@@ -149,9 +163,10 @@ public class SideTests
 		Assert.Contains("[webview] load " + ServerExamination.BaseURL + "/hint.php?os=android&stage=5&adenable=adon&answer=on", output);
 		Assert.Contains("[webview] show", output);
 		Assert.True(HintWebView.IsView);
-		output = Play.Do("call UIHintView.Init Hint_01", "call UIHintView.TextUpdate Hint_01");
+		Play.Do("call UIHintView.Init", "call UIHintView.TextUpdate Hint_020_5");
 		Assert.False(Play.Obj("Editor_Button").activeSelf);
-		Assert.Contains("key-------------->Hint_01", output);
+		HintSetting.Param[] hint = Resources.Load<HintSetting>("HintSetting").data.First(d => d.name == "Hint_020_5").param;
+		Assert.Equal(hint[0].text + "\n" + hint[1].text, Play.Obj("Textlabel").GetComponent<UILabel>().text);
 	}
 
 	[Theory]
@@ -175,7 +190,7 @@ public class SideTests
 		Play.Boot("st05");
 		GameObject door = Play.Obj("Door");
 		string output = Play.Do("call Flg false", "call DoorMove");
-		Assert.Contains("SendMessage UpScreen has no receiver", output);
+		Assert.Equal("SerifuUp", Play.Get<GameManager>().up_screen.now_up);
 		Assert.DoesNotContain("Exception", output);
 		Assert.True(door.GetComponent<Collider>().enabled);
 
@@ -191,7 +206,7 @@ public class SideTests
 	{
 		Play.Boot("StageSelect");
 		string output = Play.Do("call HomeBtnGo", "wait 1");
-		Assert.Contains("SendMessage iconDestory has no receiver", output);
+		Assert.Contains("[ad] icon AdWebViewIcon destroy", output);
 		Assert.Equal("Title", Application.loadedLevelName);
 		Play.Boot("StageSelect");
 		Play.Do("call SelectBtnGo", "wait 1");

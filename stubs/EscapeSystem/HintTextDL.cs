@@ -1,8 +1,10 @@
 // Stand-in for EscapeSystem's HintTextDL (downloads a stage's hint texts from the game's server).
-// Nothing is downloaded: the texts are read from data/hintdl/stNN.txt (lines "name<TAB>text",
-// "\n" in a text is a line break). A stage without a file has no texts.
+// Nothing is downloaded: the texts are the stage's hints in the game's own hint data (Resources
+// "HintSetting", data/Resources/HintSetting.json), by hint name, each hint's lines up to its EXIT
+// joined by line breaks.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace EscapeSystem
@@ -13,26 +15,21 @@ namespace EscapeSystem
 		readonly Dictionary<string, string> texts = new Dictionary<string, string>();
 
 		/// <summary>
-		/// Loads the texts of the stage that have one of the names (all of the stage's texts when
-		/// no name is given). Texts loaded before are dropped.
+		/// Loads the texts of the stage's hints (names ending in "T_O" for stage TO, as
+		/// SystemManager.HintView builds them) that have one of the names (all of the stage's when no
+		/// name is given). Texts loaded before are dropped.
 		/// </summary>
 		public void Init(int stage, string[] names)
 		{
 			texts.Clear();
-			TextAsset asset = Resources.Load<TextAsset>("hintdl/st" + stage.ToString("00"));
-			if (asset == null || asset.text == null) {
+			HintSetting setting = Resources.Load<HintSetting>("HintSetting");
+			if (setting == null || setting.data == null) {
 				return;
 			}
-			HashSet<string> wanted = names != null && names.Length > 0 ? new HashSet<string>(names) : null;
-			foreach (string raw in asset.text.Split('\n')) {
-				string line = raw.TrimEnd('\r');
-				int tab = line.IndexOf('\t');
-				if (tab <= 0 || line.StartsWith("#")) {
-					continue;
-				}
-				string name = line.Substring(0, tab);
-				if (wanted == null || wanted.Contains(name)) {
-					texts[name] = line.Substring(tab + 1).Replace("\\n", "\n");
+			string end = stage / 10 % 10 + "_" + stage % 10;
+			foreach (HintSetting.Data data in setting.data) {
+				if (data.name.EndsWith(end) && (names == null || names.Length == 0 || names.Contains(data.name))) {
+					texts[data.name] = string.Join("\n", data.param.TakeWhile(p => p.chara != HintSetting.Chara.EXIT).Select(p => p.text));
 				}
 			}
 		}
