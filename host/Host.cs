@@ -178,7 +178,8 @@ public static class Host
 	/// <summary>A touch that starts on the object and moves by DX, DY in a few steps.</summary>
 	static void Drag(string name, string dx, string dy)
 	{
-		GameObject go = Find(name);
+		// the stage object, as a tap takes it, before a close-up of the same name
+		GameObject go = Find(name, g => !(SceneBuilder.Current?.Info(g) is Made m && m.upRoot)) ?? Find(name);
 		if (go == null) { Console.WriteLine("no object named " + name); return; }
 		if (!float.TryParse(dx, NumberStyles.Float, CultureInfo.InvariantCulture, out float x) ||
 			!float.TryParse(dy, NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
@@ -468,6 +469,14 @@ public static class Host
 			if (gm != null && gm.up_screen != null && gm.up_screen.state > 0) Console.WriteLine("close-up: " + gm.up_screen.now_up);
 			List<string> sounds = live.SelectMany(g => g.GetComponents<AudioSource>()).Where(s => s.isPlaying && s.clip != null).Select(s => s.clip.name).ToList();
 			if (sounds.Count > 0) Console.WriteLine("playing: " + string.Join(", ", sounds));
+			List<string> volumes = live.SelectMany(g => g.GetComponents<AudioSource>()).Where(s => s.isPlaying && s.clip != null)
+				.Select(s => s.clip.name + " " + (s.volume == 0 ? "muted" : s.volume.ToString("0.00", CultureInfo.InvariantCulture))).ToList();
+			if (volumes.Count > 0) Console.WriteLine("volume: " + string.Join(", ", volumes));
+			// the sprites that a SpriteController shows (dials, readouts, documents)
+			List<string> shown = live.Where(g => SceneBuilder.ProjectComponent(g, typeof(SpriteController)) != null)
+				.Select(g => g.GetComponents<SpriteRenderer>().FirstOrDefault()).Where(r => r != null && r.sprite != null)
+				.Select(r => r.gameObject.name + " [" + r.sprite.name + "]").ToList();
+			if (shown.Count > 0) Console.WriteLine("sprites: " + string.Join(", ", shown));
 
 			List<string> covers = new List<string>(), objects = new List<string>(), buttons = new List<string>(), panels = new List<string>(), widgets = new List<string>();
 			float w = Screen.width, h = Screen.height;

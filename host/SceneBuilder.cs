@@ -149,6 +149,7 @@ namespace GameHost
 					PlaceSide(side);
 
 			values.Apply(this);
+			DropUnbound();
 			Layout();
 			Wake();
 		}
@@ -177,6 +178,36 @@ namespace GameHost
 				types.Add(part.type);
 			}
 			if (types.Count > 0) SceneValues.Load("Title").ApplyComponents(this, types);
+		}
+
+		/// <summary>
+		/// Destroys the placeholders made for fields that the values bound to other objects: no field
+		/// holds them any more, so the scene would not have them.
+		/// </summary>
+		void DropUnbound()
+		{
+			HashSet<GameObject> held = new HashSet<GameObject>();
+			foreach (GameObject g in EngineLoop.Objects)
+				foreach (Component c in g.GetComponents<Component>())
+					if (SceneTable.IsProject(c.GetType()))
+						foreach (FieldInfo f in SerializedFields(c.GetType())) Hold(f.GetValue(c), held);
+			foreach (Made m in made.ToArray())
+			{
+				if (!m.fromField || !m.go || m.go.transform.parent != null || m.go.transform.childCount > 0 || held.Contains(m.go)) continue;
+				made.Remove(m);
+				info.Remove(m.go);
+				UnityEngine.Object.Destroy(m.go);
+			}
+		}
+
+		/// <summary>Adds the objects a field value holds (through arrays, lists and [Serializable] data).</summary>
+		static void Hold(object v, HashSet<GameObject> held)
+		{
+			if (v is GameObject g) held.Add(g);
+			else if (v is Component c) { if (c) held.Add(c.gameObject); }
+			else if (v is IEnumerable list && !(v is string)) { foreach (object o in list) Hold(o, held); }
+			else if (v != null && IsSerializableData(v.GetType()))
+				foreach (FieldInfo f in DataFields(v.GetType())) Hold(f.GetValue(v), held);
 		}
 
 		/// <summary>Makes a fixed object (camera) with its tag and component.</summary>
@@ -521,7 +552,8 @@ namespace GameHost
 			}
 
 			int closeUpChild = 0;
-			foreach (Made m in made)
+			// parents before their children, so that a child's cell is not moved by its parent's
+			foreach (Made m in made.Where(m => m.go).OrderBy(m => Depth(m.go)).ToList())
 			{
 				if (!m.go || m.placed) continue;
 				if (m.role == Role.Stage)
@@ -532,8 +564,12 @@ namespace GameHost
 				if (m.positioned) continue;
 				if (m.closeUp)
 				{
+					// a cell of its own near the close-up's place, the deeper in front
 					int k = closeUpChild++;
-					m.go.transform.localPosition = new Vector3(Cell * (k % 10 + 1), Cell * (k / 10 % 10 + 1), -1f);
+					Transform up = m.go.transform.parent;
+					while (up.parent != null && !(Info(up.gameObject) is Made u && u.upRoot)) up = up.parent;
+					Vector3 at = up.position;
+					m.go.transform.position = new Vector3(at.x + Cell * (k % 10 + 1), at.y + Cell * (k / 10 % 10 + 1), at.z - Depth(m.go));
 				}
 				else
 				{
@@ -562,6 +598,14 @@ namespace GameHost
 				SetSize(col, w, h);
 			}
 			if (origin) origin.transform.position = new Vector3(0, 0, 0);
+		}
+
+		/// <summary>How many parents the object has.</summary>
+		static int Depth(GameObject go)
+		{
+			int d = 0;
+			for (Transform t = go.transform.parent; t != null; t = t.parent) d++;
+			return d;
 		}
 
 		/// <summary>The next free grid cell (world position).</summary>

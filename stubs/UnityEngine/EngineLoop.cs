@@ -377,7 +377,7 @@ namespace UnityEngine
 				if (co.done || co.waitingOnRoutine || co.yieldFrame >= frameCount) continue;
 				bool ready;
 				if (co.waitFor is WaitForSeconds) ready = clock + Epsilon >= co.wakeAt;
-				else if (co.waitFor is WWW www) ready = www.isDone;
+				else if (co.waitFor is WWW www) ready = www.WaitReply();
 				else ready = true;
 				if (ready) Step(co);
 			}

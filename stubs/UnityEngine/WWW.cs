@@ -25,6 +25,10 @@ namespace UnityEngine
 		/// <summary>True once the reply (or an error) came.</summary>
 		public bool isDone { get { return request.IsCompleted; } }
 
+		/// <summary>Stand-in extra: waits (in real time) until the reply came, so that the simulated clock
+		/// does not run on without it; true then.</summary>
+		internal bool WaitReply() { request.Wait(); return true; }
+
 		/// <summary>The reply body; "" on error or while not done.</summary>
 		public string text { get { return request.IsCompleted ? request.Result : ""; } }
 
