@@ -96,7 +96,7 @@ public class DataTests
 	{
 		Assert.Contains("213", Resources.Load<HintSetting>("HintSetting").data.Single(d => d.name == "Hint_030_6").param[1].text.Replace("・", ""));
 		Play.Boot("Stage06");
-		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "tap InputSelect_01", "tap InputSelect_01", "tap InputSelect_02");
+		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "tap St06_InputSelect", "tap InputSelect_01", "tap InputSelect_01", "tap InputSelect_02");
 		Assert.NotEqual("St06_InputClear", Play.Get<SerifuManager>().text_data);
 		Play.Do("tap InputSelect_03", "tap InputSelect_03", "tap InputSelect_03");
 		Assert.Equal("St06_InputClear", Play.Get<SerifuManager>().text_data);
