@@ -32,11 +32,19 @@ public class BattleTests
 		Assert.True(Play.Get<GameManager>().clear_flg);
 	}
 
+	/// <summary>Stage 6 with its battle tutorial shown, as the back press after the guard scene shows it.</summary>
+	static void StageSixTutorial()
+	{
+		Play.Boot("Stage06");
+		Play.Do("wait 5");
+		Play.Obj("Tutorial_Battle02").SetActive(true);
+	}
+
 	[Fact]
 	public void TargetsAreShotOneByOneAndTheThirdWinsTheWave()
 	{
-		Play.Boot("Stage06");
-		Play.Do("wait 5", "call TutorialBattle02Close", "wait 1.5");
+		StageSixTutorial();
+		Play.Do("call TutorialBattle02Close", "wait 1.5");
 		Assert.True(Play.Obj("Mode02").activeSelf);
 		Play.Do("tap Target_Obj_0", "tap Target_Obj_0", "tap Target_Obj_1");
 		Assert.False(Play.Obj("Target_Obj_0").activeSelf);
@@ -53,8 +61,8 @@ public class BattleTests
 	[Fact]
 	public void ABattleLostOnTimeShowsGameOverAndNoNeedsASecondPress()
 	{
-		Play.Boot("Stage06");
-		Play.Do("wait 5", "call TutorialBattle02Close", "wait 1.1", "wait 1.8");
+		StageSixTutorial();
+		Play.Do("call TutorialBattle02Close", "wait 1.1", "wait 1.8");
 		Assert.True(Play.Obj("Mode02").activeSelf);
 		Play.Do("wait 0.3", "wait 2.5");
 		Assert.False(Play.Obj("Mode02").activeSelf);
@@ -71,8 +79,8 @@ public class BattleTests
 	[Fact]
 	public void YesOnTheGameOverPanelRetriesTheSameStage()
 	{
-		Play.Boot("Stage06");
-		Play.Do("wait 5", "call TutorialBattle02Close", "wait 6");
+		StageSixTutorial();
+		Play.Do("call TutorialBattle02Close", "wait 6");
 		ManagerSt06 before = Play.Get<ManagerSt06>();
 		Play.Do("call GoContinueYes", "wait 2");
 		Assert.Equal("Stage06", Application.loadedLevelName);
