@@ -472,10 +472,10 @@ public static class Host
 			List<string> volumes = live.SelectMany(g => g.GetComponents<AudioSource>()).Where(s => s.isPlaying && s.clip != null)
 				.Select(s => s.clip.name + " " + (s.volume == 0 ? "muted" : s.volume.ToString("0.00", CultureInfo.InvariantCulture))).ToList();
 			if (volumes.Count > 0) Console.WriteLine("volume: " + string.Join(", ", volumes));
-			// the sprites that a SpriteController shows (dials, readouts, documents)
+			// the sprites that a SpriteController shows (dials, readouts, documents), in the scene's order
 			List<string> shown = live.Where(g => SceneBuilder.ProjectComponent(g, typeof(SpriteController)) != null)
 				.Select(g => g.GetComponents<SpriteRenderer>().FirstOrDefault()).Where(r => r != null && r.sprite != null)
-				.Select(r => r.gameObject.name + " [" + r.sprite.name + "]").ToList();
+				.Select(r => r.sprite.name).ToList();
 			if (shown.Count > 0) Console.WriteLine("sprites: " + string.Join(", ", shown));
 
 			List<string> covers = new List<string>(), objects = new List<string>(), buttons = new List<string>(), panels = new List<string>(), widgets = new List<string>();
