@@ -143,9 +143,9 @@ public static class Host
 			}
 		}
 		Vector3 p = ScreenPoint(go);
-		// off the screen (inside a close-up that is not shown): no touch reaches it
-		bool off = p.x < 0 || p.x > Screen.width || p.y < 0 || p.y > Screen.height;
-		if (!go.activeInHierarchy || off) Console.WriteLine("(" + name + " is not on screen)");
+		// hidden, or off the screen (inside a close-up that is not shown): no touch reaches it
+		bool off = !go.activeInHierarchy || p.x < 0 || p.x > Screen.width || p.y < 0 || p.y > Screen.height;
+		if (off) Console.WriteLine("(" + name + " is not on screen)");
 		else if (SceneBuilder.Current?.Info(go) is Made m && m.role == Role.UI && go.GetComponents<Collider>().Length == 0)
 			Console.WriteLine("(" + name + " is a UI part: its button is pressed with call METHOD)");
 		if (off)

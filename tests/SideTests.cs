@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -48,9 +47,7 @@ public class SideTests
 	public void TwitterBtnOpensTheTweetWithTheServersReply()
 	{
 		Play.Boot("Result");
-		string output = Play.Do("wait 8.1", "call ReviewClose", "call SendTwitterBtn");
-		Stopwatch clock = Stopwatch.StartNew();
-		while (!output.Contains("[open]") && clock.Elapsed.TotalSeconds < 20) output += Play.Do("wait 0.1");
+		string output = Play.Do("wait 8.1", "call ReviewClose", "call SendTwitterBtn", "wait 1");
 		// no server here: the reply, and so the tweet's text, is empty
 		Assert.Contains("[open] https://twitter.com/intent/tweet?&text=\n", output.Replace("\r", ""));
 	}
