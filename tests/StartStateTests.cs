@@ -1,9 +1,10 @@
 using Xunit;
 
 /// <summary>
-/// Stages 1-6 start as their code expects, played out of order through the host.
+/// Stages start as their code expects (a collider the code enables later, a close-up's content, a
+/// field bound to its tap), played out of order through the host.
 /// </summary>
-public class StartStateTestsA
+public class StartStateTests
 {
 	[Fact]
 	public void RubbleWhoseColliderTheCodeEnablesLaterWaitsForItsTurn()
