@@ -307,8 +307,8 @@ public static class Host
 	/// </summary>
 	static void Call(string method, string arg)
 	{
-		// a method that buttons name runs only while one of them can be pressed
-		List<GameObject> buttons = Buttons(method);
+		// a method that buttons name runs only while one of them can be pressed (with or without its class)
+		List<GameObject> buttons = Buttons(method.Substring(method.LastIndexOf('.') + 1));
 		if (buttons.Count > 0 && !buttons.Any(Pressable))
 		{
 			Console.WriteLine("refused: no " + method + " button is on screen");
@@ -372,7 +372,7 @@ public static class Host
 		Frame();
 	}
 
-	/// <summary>The scene's button objects whose onClick calls the method (typed as "call" takes it).</summary>
+	/// <summary>The scene's button objects whose onClick calls the method.</summary>
 	static List<GameObject> Buttons(string method)
 	{
 		SceneBuilder b = SceneBuilder.Current;
