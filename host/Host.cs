@@ -415,7 +415,7 @@ public static class Host
 		{
 			GameObject go = Find(arg);
 			if (go == null) { Console.WriteLine("no object named " + arg); return false; }
-			if (!go.activeInHierarchy || !Pressable(go)) { Console.WriteLine("refused: " + arg + " is not on screen"); return false; }
+			if (!Pressable(go)) { Console.WriteLine("refused: " + arg + " is not on screen"); return false; }
 			if (t == typeof(GameObject)) { value = go; return true; }
 			value = t == typeof(Transform) ? go.transform : go.GetComponents<Component>().FirstOrDefault(x => t.IsInstanceOfType(x));
 			if (value == null) { Console.WriteLine(arg + " has no " + t.Name); return false; }
@@ -467,11 +467,12 @@ public static class Host
 				Console.WriteLine("items: " + (items.Count > 0 ? string.Join(", ", items) : "-"));
 			}
 			if (gm != null && gm.up_screen != null && gm.up_screen.state > 0) Console.WriteLine("close-up: " + gm.up_screen.now_up);
-			List<string> sounds = live.SelectMany(g => g.GetComponents<AudioSource>()).Where(s => s.isPlaying && s.clip != null).Select(s => s.clip.name).ToList();
-			if (sounds.Count > 0) Console.WriteLine("playing: " + string.Join(", ", sounds));
-			List<string> volumes = live.SelectMany(g => g.GetComponents<AudioSource>()).Where(s => s.isPlaying && s.clip != null)
-				.Select(s => s.clip.name + " " + (s.volume == 0 ? "muted" : s.volume.ToString("0.00", CultureInfo.InvariantCulture))).ToList();
-			if (volumes.Count > 0) Console.WriteLine("volume: " + string.Join(", ", volumes));
+			List<AudioSource> playing = live.SelectMany(g => g.GetComponents<AudioSource>()).Where(s => s.isPlaying && s.clip != null).ToList();
+			if (playing.Count > 0)
+			{
+				Console.WriteLine("playing: " + string.Join(", ", playing.Select(s => s.clip.name)));
+				Console.WriteLine("volume: " + string.Join(", ", playing.Select(s => s.clip.name + " " + (s.volume == 0 ? "muted" : s.volume.ToString("0.00", CultureInfo.InvariantCulture)))));
+			}
 			// the sprites that a SpriteController shows (dials, readouts, documents), in the scene's order
 			List<string> shown = live.Where(g => SceneBuilder.ProjectComponent(g, typeof(SpriteController)) != null)
 				.Select(g => g.GetComponents<SpriteRenderer>().FirstOrDefault()).Where(r => r != null && r.sprite != null)

@@ -555,7 +555,7 @@ namespace GameHost
 			// parents before their children, so that a child's cell is not moved by its parent's
 			foreach (Made m in made.Where(m => m.go).OrderBy(m => Depth(m.go)).ToList())
 			{
-				if (!m.go || m.placed) continue;
+				if (m.placed) continue;
 				if (m.role == Role.Stage)
 				{
 					m.go.tag = "Touch";
