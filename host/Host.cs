@@ -122,25 +122,15 @@ public static class Host
 	//--------------------------------------------------------
 	/// <summary>
 	/// The pointer goes down on the object's screen point for one frame and is released the next.
-	/// A name the stage code reacts to that no object has gets a blank stage placeholder first.
 	/// </summary>
 	static void Tap(string name)
 	{
 		// a close-up of the same name is not the object on the scene that the player taps
-		SceneBuilder b = SceneBuilder.Current;
-		GameObject go = Find(name, g => !(b?.Info(g) is Made m && m.upRoot));
+		GameObject go = Find(name, g => !(SceneBuilder.Current?.Info(g) is Made m && m.upRoot)) ?? Find(name);
 		if (go == null)
 		{
-			if (b != null && SceneTable.IsStage(b.scene) && ReactsTo(name))
-			{
-				go = b.TapPlaceholder(name);
-				Console.WriteLine("(" + name + ": a blank placeholder now)");
-			}
-			else if ((go = Find(name)) == null)
-			{
-				Console.WriteLine("no object named " + name);
-				return;
-			}
+			Console.WriteLine("no object named " + name);
+			return;
 		}
 		Vector3 p = ScreenPoint(go);
 		// hidden, or off the screen (inside a close-up that is not shown): no touch reaches it
@@ -241,55 +231,6 @@ public static class Host
 			if (any == null) any = g;
 		}
 		return any;
-	}
-
-	/// <summary>
-	/// True when the stage manager's Gimmic (or a base one) names it: a string it compares the tapped
-	/// name with, or one it looks for inside the name (Contains / StartsWith).
-	/// </summary>
-	static bool ReactsTo(string name)
-	{
-		GameManager gm = EngineLoop.Objects.Where(g => g.activeInHierarchy).Select(g => SceneBuilder.ProjectComponent(g, typeof(GameManager)) as GameManager).FirstOrDefault(x => x != null);
-		if (gm == null) return false;
-		var (equal, inside) = GimmicNames(gm.GetType());
-		return equal.Contains(name) || inside.Any(s => s.Length > 0 && name.Contains(s));
-	}
-
-	static readonly Dictionary<Type, (HashSet<string>, HashSet<string>)> gimmicNames = new Dictionary<Type, (HashSet<string>, HashSet<string>)>();
-
-	/// <summary>The string literals of Gimmic(string) on the type and its bases, read from the IL.</summary>
-	static (HashSet<string> equal, HashSet<string> inside) GimmicNames(Type t)
-	{
-		if (gimmicNames.TryGetValue(t, out var cached)) return cached;
-		HashSet<string> equal = new HashSet<string>(), inside = new HashSet<string>();
-		for (Type x = t; x != null && SceneTable.IsProject(x); x = x.BaseType)
-		{
-			MethodInfo m = x.GetMethod("Gimmic", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, new[] { typeof(string) }, null);
-			byte[] il = m?.GetMethodBody()?.GetILAsByteArray();
-			if (il == null) continue;
-			for (int i = 0; i + 4 < il.Length; i++)
-			{
-				// ldstr <string token 0x70xxxxxx>
-				if (il[i] != 0x72 || il[i + 4] != 0x70) continue;
-				string s;
-				try { s = m.Module.ResolveString(BitConverter.ToInt32(il, i + 1)); }
-				catch (Exception) { continue; }
-				bool contains = false;
-				int n = i + 5;
-				if (n + 4 < il.Length && (il[n] == 0x28 || il[n] == 0x6F))
-				{
-					try
-					{
-						MethodBase callee = m.Module.ResolveMethod(BitConverter.ToInt32(il, n + 1));
-						contains = callee.Name == "Contains" || callee.Name == "StartsWith";
-					}
-					catch (Exception) { }
-				}
-				(contains ? inside : equal).Add(s);
-			}
-		}
-		gimmicNames[t] = (equal, inside);
-		return (equal, inside);
 	}
 
 	//--------------------------------------------------------

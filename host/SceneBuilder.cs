@@ -641,20 +641,5 @@ namespace GameHost
 			foreach (Made m in roots.Where(m => ProjectComponent(m.go, typeof(GameManager)) != null))
 				m.go.SetActive(m.wantActive);
 		}
-
-		/// <summary>
-		/// A blank stage object made when a tap names something the stage code reacts to and no
-		/// object of that name exists: tag "Touch", a collider, its own grid cell, active.
-		/// </summary>
-		public GameObject TapPlaceholder(string name)
-		{
-			GameObject go = NewObject(name, null, Role.Stage, false);
-			go.tag = "Touch";
-			go.AddComponent(typeof(Collider));
-			go.transform.position = NextCell();
-			info[go].placed = true;
-			go.SetActive(true);
-			return go;
-		}
 	}
 }
