@@ -249,12 +249,30 @@ public static class Host
 	static void Call(string method, string arg)
 	{
 		// a method that buttons name runs only while one of them can be pressed (with or without its class)
-		List<GameObject> buttons = Buttons(method.Substring(method.LastIndexOf('.') + 1));
-		if (buttons.Count > 0 && !buttons.Any(Pressable))
+		string name = method.Substring(method.LastIndexOf('.') + 1);
+		List<GameObject> buttons = Buttons(name);
+		GameObject pressed = buttons.FirstOrDefault(Pressable);
+		if (buttons.Count > 0 && pressed == null)
 		{
 			Console.WriteLine("refused: no " + method + " button is on screen");
 			return;
 		}
+		// a press runs every method its button names, in the data's order (the typed one with ARG)
+		IEnumerable<string> methods = pressed == null ? new[] { method }
+			: SceneBuilder.Current.buttons.Where(x => x.go == pressed).Select(x => x.method == name ? method : x.method);
+		bool ran = false;
+		foreach (string m in methods.ToList())
+		{
+			if (!Invoke(m, m == method ? arg : null, buttons.Count > 0)) break;
+			ran = true;
+		}
+		if (ran) Frame();
+	}
+
+	/// <summary>Calls the method on the component that has it (a button's target wherever it sits);
+	/// false (and says why) when none can take it.</summary>
+	static bool Invoke(string method, string arg, bool button)
+	{
 		List<(Component comp, MethodInfo m)> found = new List<(Component, MethodInfo)>();
 		MethodInfo otherArity = null;
 		int dot = method.LastIndexOf('.');
@@ -263,7 +281,7 @@ public static class Host
 		foreach (GameObject g in EngineLoop.Objects.ToArray())
 		{
 			// a button's onClick reaches its target component wherever that sits
-			if (!g.activeInHierarchy && buttons.Count == 0) continue;
+			if (!g.activeInHierarchy && !button) continue;
 			foreach (Component c in g.GetComponents<Component>())
 			{
 				if (!(c is MonoBehaviour) || !SceneTable.IsProject(c.GetType()) || (cls != null && c.GetType().Name != cls)) continue;
@@ -285,7 +303,7 @@ public static class Host
 			}
 			else
 				Console.WriteLine("no component on screen has " + method);
-			return;
+			return false;
 		}
 		var (target, mi) = found.OrderBy(f => f.m.IsPublic ? 0 : 1).ThenBy(f => Rank(f.comp)).First();
 
@@ -295,7 +313,7 @@ public static class Host
 		{
 			if (i == 0 && arg != null)
 			{
-				if (!Argument(ps[0].ParameterType, arg, out args[0])) return;
+				if (!Argument(ps[0].ParameterType, arg, out args[0])) return false;
 			}
 			else if (ps[i].IsDefined(typeof(ParamArrayAttribute), false)) args[i] = Array.CreateInstance(ps[i].ParameterType.GetElementType(), 0);
 			else args[i] = ps[i].HasDefaultValue ? ps[i].DefaultValue : (ps[i].ParameterType.IsValueType ? Activator.CreateInstance(ps[i].ParameterType) : null);
@@ -310,7 +328,7 @@ public static class Host
 			Exception inner = e.InnerException ?? e;
 			Console.WriteLine("error in " + target.GetType().Name + "." + method + ": " + inner.GetType().Name + ": " + inner.Message);
 		}
-		Frame();
+		return true;
 	}
 
 	/// <summary>The scene's button objects whose onClick calls the method.</summary>

@@ -30,4 +30,17 @@ public class PressTests
 		Play.Do("wait 2");
 		Assert.Equal("Stage01", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void APressRunsEveryMethodItsButtonNames()
+	{
+		Play.Boot("Stage01");
+		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "call TutorialScreenClose");
+		string press = Play.Do("call PreMenuOpen");
+		Assert.True(Play.Obj("UI_Menu_Obj").activeSelf);
+		Assert.Contains("banner hide 下段バナー", press);
+
+		Play.Do("call TutorialMenuClose", "call PreMenuClose");
+		Assert.Contains("rectangle show", Play.Do("call PreMenuOpen"));
+	}
 }
