@@ -124,5 +124,7 @@ public class ClearTests
 		TrueEnding ending = Play.Get<TrueEnding>();
 		Play.Do(Enumerable.Repeat("call Event_Ending", 15).ToArray());
 		Assert.Equal(ending.ending_text[15], ending.ending_label.GetComponent<UILabel>().text);
+		Assert.True(ending.ending_label.activeInHierarchy);
+		Assert.Contains("refused", Play.Do("call Event_Ending"));
 	}
 }
