@@ -127,6 +127,7 @@ namespace GameHost
 			new SidePart("AdView", new[] { "StageSelect" }, "AdViewTop"),
 			new SidePart("AdView", new[] { "StageSelect" }, "AdViewBottom"),
 			new SidePart("AdIconView", new[] { "StageSelect" }, "AdWebViewIcon"),
+			new SidePart("AdToolArea", new[] { "StageSelect" }, "Toolarea"),
 			new SidePart("ToolBarManager", new[] { "Stage" }, "ToolBarManager", new[] { "FooterBannerBase", "HeaderBannerBase" }),
 			new SidePart("UiToolBarManager", new[] { "Stage" }, "UiToolBarManager",
 				new[] { "BottomToolbar", "BottomCursorbar", "TopToolbar", "FooterBannerBase", "BottomToolbarAnchor", "BottomCursorbarAnchor" }),
@@ -180,7 +181,7 @@ namespace GameHost
 			"UICenterOnChild", "UIScrollBar", "UIButton", "UIAnchor", "UISpriteData", "UIDragObject",
 			"UITweener", "TweenAlpha", "TweenColor", "TweenPosition", "TweenScale",
 			"tk2dSprite", "AudioController", "WebViewObject", "IMobileSdkAdsUnityPlugin",
-			"AdManager", "AdType", "AdEscapeBaner", "ActPackage", "AdView", "AdIconView", "SceneMerge", "PublicMethod", "ServerExamination",
+			"AdManager", "AdType", "AdEscapeBaner", "ActPackage", "AdView", "AdIconView", "AdToolArea", "SceneMerge", "PublicMethod", "ServerExamination",
 			"NGUIComponents",
 		};
 

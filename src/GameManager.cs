@@ -117,11 +117,15 @@ public class GameManager : SystemManager
 	/// <param name="Name">タップしたオブジェクト名</param>
 	public virtual void Gimmic(string Name)
 	{
-		// テキストスクリーンを開いた場合はその名前のテキスト
+		// テキストスクリーンを開いた場合はその名前のテキスト（ステージに無ければテキスト枠を閉じる）
 		UpscreenObject(Name);
-		if (up_screen.now_up == Name)
+		if (up_screen.now_up == Name && serifu.Has(Name))
 		{
 			SerifuShow(Name, 0, "stage");
+		}
+		else if (up_screen.now_up == Name)
+		{
+			serifu.text_frame.SetActive(false);
 		}
 
 		// シャッターコントローラー

@@ -63,6 +63,14 @@ public class SerifuManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// ステージの表にそのキーのテキストがあるか
+	/// </summary>
+	public bool Has(string key)
+	{
+		return Table("st" + GameManager.stage_num.ToString("00")).ContainsKey(key);
+	}
+
+	/// <summary>
 	/// 話者（who）または立ち位置（where）を返す
 	/// </summary>
 	public string TextCharacter(string target)
