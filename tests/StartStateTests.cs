@@ -40,4 +40,19 @@ public class StartStateTests
 
 		Assert.Contains("(St02_Barricade_02 is not on screen)", Play.Do("call PreBackBtn", "tap St02_Barricade_02"));
 	}
+
+	[Fact]
+	public void ACommonObjectIsReachedOnlyInAStageThatUsesIt()
+	{
+		Play.Boot("Stage05");
+		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn");
+		Assert.Contains("(Cmn_Shutter_Switch is not on screen)", Play.Do("tap Cmn_Shutter_Switch"));
+		Assert.False(Play.Obj("Blocker").activeSelf);
+
+		Play.Boot("Stage00");
+		Play.Do("wait 5");
+		Assert.False(Play.Obj("Blocker").activeSelf);
+		Play.Do("tap Cmn_Shutter_Switch");
+		Assert.True(Play.Obj("Blocker").activeSelf);
+	}
 }
