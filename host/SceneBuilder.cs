@@ -609,7 +609,7 @@ namespace GameHost
 		}
 
 		/// <summary>The next free grid cell (world position).</summary>
-		public Vector3 NextCell()
+		Vector3 NextCell()
 		{
 			int i = gridIndex++;
 			return new Vector3(GridX + Cell * (i % Columns), GridY - Cell * (i / Columns), 0f);
