@@ -119,13 +119,16 @@ public class GameManager : SystemManager
 	{
 		// テキストスクリーンを開いた場合はその名前のテキスト（ステージに無ければテキスト枠を閉じる）
 		UpscreenObject(Name);
-		if (up_screen.now_up == Name && serifu.Has(Name))
+		if (up_screen.now_up == Name)
 		{
-			SerifuShow(Name, 0, "stage");
-		}
-		else if (up_screen.now_up == Name)
-		{
-			serifu.text_frame.SetActive(false);
+			if (serifu.Has(Name))
+			{
+				SerifuShow(Name, 0, "stage");
+			}
+			else
+			{
+				serifu.text_frame.SetActive(false);
+			}
 		}
 
 		// シャッターコントローラー
