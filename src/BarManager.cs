@@ -73,8 +73,8 @@ public class BarManager : MonoBehaviour {
 
 		case 2:
 			//ツールバー位置調整
-			BottomPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, BottomPos_y, 0));
-			BottomBar.transform.position = new Vector3(BottomPos.x, BottomPos.y + tool_margin, BottomBar.transform.position.z);
+			BottomPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, 0, 0));
+			BottomBar.transform.position = new Vector3(BottomPos.x, BottomPos_y + tool_margin, BottomBar.transform.position.z);
 
 			//AdViewBottom位置調整
 			AdViewBottomPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, 0, 0));
@@ -85,8 +85,8 @@ public class BarManager : MonoBehaviour {
 
 		case 3:
 			// ツールバーの位置調整
-			BottomPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, BottomPos_y, 0));
-			BottomBar.transform.position = new Vector3(BottomPos.x, BottomPos.y + tool_margin, BottomBar.transform.position.z);
+			BottomPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, 0, 0));
+			BottomBar.transform.position = new Vector3(BottomPos.x, BottomPos_y + tool_margin, BottomBar.transform.position.z);
 
 			// AdViewTopの位置調整
 			AdViewTop_pos_z = AdViewTop.transform.position.z;

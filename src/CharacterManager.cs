@@ -84,12 +84,13 @@ public class CharacterManager : MonoBehaviour {
                 sprite.rightAnchor.absolute = 0;
                 break;
 
+            // The sprite is 250 px wide and centred on the middle of the screen.
             case "Center":
                 sprite.transform.localScale = new Vector3(1f, 1f, 1f);
-                sprite.leftAnchor.relative = 0f;
-                sprite.rightAnchor.relative = 0f;
-                sprite.leftAnchor.absolute = 0;
-                sprite.rightAnchor.absolute = 0;
+                sprite.leftAnchor.relative = 0.5f;
+                sprite.rightAnchor.relative = 0.5f;
+                sprite.leftAnchor.absolute = -125;
+                sprite.rightAnchor.absolute = 125;
                 break;
         }
     }

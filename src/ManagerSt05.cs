@@ -196,7 +196,7 @@ public class ManagerSt05 : GameManager {
                 key_use++;
                 break;
             case "Cmn_Town_Hydrant":
-                if (use_wrench) {
+                if (use_wrench && !st08_water_tgl) {
                     StartCoroutine("WaterAnimation");
                     st08_water_tgl = true;
                 }
@@ -268,8 +268,8 @@ public class ManagerSt05 : GameManager {
             StartCoroutine(ZombieEvent());
         }
 
-        // The car fire is only shown on background 1 and is hidden everywhere else.
-        if (num == 1) {
+        // The car fire is shown on background 1 until it is put out, and is hidden everywhere else.
+        if (num == 1 && !clear_flg) {
             fire_obj_car.SetActive(true);
         }
         else {

@@ -121,8 +121,10 @@ public class ManagerSt06 : GameManager {
                 SerifuShow("St06_Seat", 0, "stage");
                 break;
             case "Cmn_Town_Hydrant":
-                StartCoroutine("WaterAnimation");
-                st08_water_tgl = true;
+                if (!st08_water_tgl) {
+                    StartCoroutine("WaterAnimation");
+                    st08_water_tgl = true;
+                }
                 break;
         }
 

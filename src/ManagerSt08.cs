@@ -75,8 +75,10 @@ public class ManagerSt08 : GameManager {
                 }
                 break;
             case "Cmn_Town_Hydrant":
-                StartCoroutine("WaterAnimation");
-                st08_water_tgl = true;
+                if (!st08_water_tgl) {
+                    StartCoroutine("WaterAnimation");
+                    st08_water_tgl = true;
+                }
                 break;
             case "St08_Water":
                 if (item.state == "Item3_use") {

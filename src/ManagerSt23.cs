@@ -143,6 +143,8 @@ public class ManagerSt23 : GameManager {
 		// back press chain from matching 5.
 		case "St23_Event_Zombie_02":
 			event_heliport ++;
+			st23_event_zombies [1].GetComponent<Collider>().enabled = false;
+			st23_event_area.GetComponent<Collider>().enabled = false;
 			StartCoroutine(Event_HeliportDead ());
 			break;
 
@@ -420,10 +422,10 @@ public class ManagerSt23 : GameManager {
 	}
 	IEnumerator Event_Heliport05(){
 
-		// event_floor goes from 0 to 1 before the floor move so the next back press after the
+		// event_floor goes from 0 to 1 after the floor move so the next back press after the
 		// floor dialogue starts the 30 second run.
-		event_floor ++;
 		yield return StartCoroutine (HospitalFloorMove ("f1"));
+		event_floor ++;
 		st23_event_zombies [2].SetActive (false);
 		UpscreenShow ("TextUp", "Upscreen");
 		SerifuShow ("St23_Floor01",0 ,"stage");

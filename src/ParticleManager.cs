@@ -72,9 +72,8 @@ public class ParticleManager : MonoBehaviour
         ParticleObj[ParticleOnCnt-1].transform.parent = ParticleCamera.transform;
         ParticleObj[ParticleOnCnt-1].name ="TouchEffect"+ParticleOnCnt;
         ParticleObj[ParticleOnCnt-1].GetComponent<ParticleSystem>().Play();
-        // The object is found by name, so if two live effects share a name the first found is
-        // destroyed after startLifetime.
-        Destroy(GameObject.Find("TouchEffect"+ParticleOnCnt),ParticleObj[ParticleOnCnt-1].GetComponent<ParticleSystem>().startLifetime);
+        // The clone is destroyed after startLifetime.
+        Destroy(ParticleObj[ParticleOnCnt-1],ParticleObj[ParticleOnCnt-1].GetComponent<ParticleSystem>().startLifetime);
 
         if(ParticleOnCnt==10)
         {

@@ -81,6 +81,7 @@ public class Quest_ToggleObject : MonoBehaviour
 	{
 		for( int i = 0; i < input_objs.Length; ++i )
 		{
+			input_num[ i ] = 0;
 			if( mode == Mode.Sprite )
 			{
 				var _sprt = input_objs[ i ].GetComponent<SpriteController>();

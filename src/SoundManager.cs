@@ -126,9 +126,8 @@ public class SoundManager : Singleton<SoundManager>{
 		
 		//BGMListから検索
 		foreach(BGM bgm in bgm_list){
-			// A BGM entry with no clip throws here, because Clip.name is read without a null
-			// check.
-			if(bgm.Clip.name == arg_name){
+			// A BGM entry with no clip is passed over.
+			if(bgm.Clip != null && bgm.Clip.name == arg_name){
 				//一旦止める
 				bgm_source.Stop();
 				//ループ設定
@@ -177,7 +176,7 @@ public class SoundManager : Singleton<SoundManager>{
 				//SE検索「何O(n^2)やねん」と昔怒られた
 				//まぁ、数少ないので良いですかね
 				foreach(SE se in se_list){
-					if(se.Clip.name == arg_name){
+					if(se.Clip != null && se.Clip.name == arg_name){
 						source.clip = se.Clip;
 						//再生
 						source.Play();

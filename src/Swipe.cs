@@ -32,6 +32,7 @@ public class Swipe : MonoBehaviour {
                             direction_pos = t.position - start_pos;
                             break;
                         case TouchPhase.Ended:
+                            cont_flg = false;
                             end_pos = t.position;
                             Check();
                             break;

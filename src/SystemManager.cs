@@ -392,8 +392,8 @@ public class SystemManager : MonoBehaviour
 			serifu.text_frame.SetActive(true);
 			ui.tool.bottom.btn_move.SetActive(false);
         }
-		// セリフ送り中分岐処理へ
-		else
+		// セリフ送り中分岐処理へ（上限に達していれば画面は開かないので積まない）
+		else if(up_screen.state < up_screen.max)
         {
 			// serifu_data and serifu_cnt are parallel stacks, so they must always be pushed and
 			// popped together to keep each index matched.
@@ -973,7 +973,7 @@ public class SystemManager : MonoBehaviour
 			_fade.PlayForward();
 			yield return new WaitForSeconds(_fade.duration);
 			_report.PlayForward();
-			yield return new WaitForSeconds(_note.duration);
+			yield return new WaitForSeconds(_report.duration);
 		}
 
 

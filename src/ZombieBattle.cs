@@ -237,7 +237,9 @@ public class ZombieBattle : MonoBehaviour
         quake.ResetToBeginning();
         quake.PlayForward();
 
-        // Restores the 1.0 scale and the resting position that ZombieShow uses.
+        // Stops the position tween, still running for 0.15s, then restores the 1.0 scale and the
+        // resting position that ZombieShow uses.
+        BattleMode03Stop();
         zombie_main.transform.localScale = pos_03;
         zombie_sub.transform.localScale = pos_03;
 

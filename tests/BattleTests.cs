@@ -112,9 +112,27 @@ public class BattleTests
 	public void ALeapNotDodgedEndsTheGame()
 	{
 		HeliportLeap();
+		// the leap's tween goes toward the player, as the scene sets it
+		ZombieBattle zombie = Play.Get<ZombieBattle>();
+		zombie.zombie_main.GetComponent<TweenPosition>().to = new Vector3(0.0f, -1.5f, -3.0f);
 		Play.Do("wait 5");
 		Assert.False(Play.Obj("Mode03").activeSelf);
 		Assert.True(Play.Obj("UI_Gameover_Obj").activeSelf);
+		// and the zombie is back on its resting place after it
+		Assert.Equal(new Vector3(0.0f, -0.55f, -2.01f), zombie.zombie_main.transform.localPosition);
+	}
+
+	[Fact]
+	public void TheFirstFloorRunStartsWhenTheFloorsLineIsClosed()
+	{
+		HeliportLeap();
+		Play.Do("swipe left", "wait 2.1", "swipe left", "wait 2.1", "swipe right", "wait 1.2", "call PreTapBtn", "call PreBackBtn", "wait 1.1",
+			"call PreBackBtn", "wait 1.1", "call PreTapBtn", "tap St23_Event_Area", "call PreTapBtn", "call PreBackBtn", "wait 1.1",
+			"call PreTapBtn", "call PreBackBtn", "wait 1.1");
+		Assert.Equal("St23_Floor01", Play.Get<SerifuManager>().text_data);
+		Assert.Equal(0f, Play.Get<StageCommons>().time_limit);
+		Play.Do("call PreTapBtn", "call PreBackBtn");
+		Assert.Equal(30f, Play.Get<StageCommons>().time_limit);
 	}
 
 	[Fact]

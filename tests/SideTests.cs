@@ -134,6 +134,11 @@ public class SideTests
 		Assert.All(effects, o => Assert.Equal("ParticleCamera", o.transform.parent.gameObject.name));
 		Play.Do("wait 5");
 		Assert.DoesNotContain(EngineLoop.Objects, o => o.name.StartsWith("TouchEffect"));
+
+		// more than ten effects at once: the names come round again while the first are alive
+		Play.Do(Enumerable.Repeat("drag Scrub 0 -300", 6).ToArray());
+		Play.Do("wait 5.1");
+		Assert.DoesNotContain(EngineLoop.Objects, o => o.name.StartsWith("TouchEffect"));
 	}
 
 	[Fact]
