@@ -101,7 +101,7 @@ public class DataTests
 		Play.Do("tap InputSelect_03", "tap InputSelect_03", "tap InputSelect_03");
 		Assert.Equal("St06_InputClear", Play.Get<SerifuManager>().text_data);
 
-		// the reset key (the twelfth input) puts the dials and their counts back to 0
+		// the reset key (InputSelect_0102, ToggleInput 101) puts the dials and their counts back to 0
 		Play.Boot("Stage06");
 		Play.Do("wait 5", "call PreTapBtn", "call PreBackBtn", "tap St06_InputSelect", "tap InputSelect_01", "tap InputSelect_03", "call Gimmic InputSelect_0102",
 			"tap InputSelect_01", "tap InputSelect_01", "tap InputSelect_02", "tap InputSelect_03", "tap InputSelect_03", "tap InputSelect_03");
