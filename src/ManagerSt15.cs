@@ -20,7 +20,7 @@ public class ManagerSt15 : GameManager
     public GameObject st15_inputselect;
     public GameObject st15_switchboard_top;
 
-    private bool clearn_dirt;
+    private bool clean_dirt;
     private bool switchboard_state;
 
     public GameObject[] switchboard;
@@ -112,19 +112,19 @@ public class ManagerSt15 : GameManager
 
             case "St09_Dirt":
                 // Order matters: a wet towel cleans, a dry towel gets its own line, and only then
-                // is the cleaned state checked, so item selection takes priority over clearn_dirt.
+                // is the cleaned state checked, so item selection takes priority over clean_dirt.
                 if(item.state == "Item2_use")
                 {
                     ItemUse(2);
-                    this.clearn_dirt = true;
+                    this.clean_dirt = true;
 
-                    StartCoroutine(DirtClearn());
+                    StartCoroutine(DirtClean());
                 }
                 else if(item.state == "Item1_use")
                 {
                     SerifuShow("St09_Dirt3",0,"stage");
                 }
-                else if(this.clearn_dirt == true)
+                else if(this.clean_dirt == true)
                 {
                     SerifuShow("St09_Dirt2",0,"stage");
                 }
@@ -290,7 +290,7 @@ public class ManagerSt15 : GameManager
         ui.tool.top.obj.SetActive (false);
     }
 
-    IEnumerator DirtClearn()
+    IEnumerator DirtClean()
     {
         ChangeScreenLock (true);
         st09_dirt.GetComponent<TweenAlpha> ().PlayForward ();

@@ -37,7 +37,7 @@ public class ManagerSt16 : GameManager
     private int input_clear;
 
     private bool plus_clear;
-    private bool muius_clear;
+    private bool minus_clear;
 
     public TweenAlpha st16_tag;
     public GameObject st16_black;
@@ -190,9 +190,9 @@ public class ManagerSt16 : GameManager
             case "St15_Cover_Top":
                 // Each bit type counts once through its own flag, so two passes, minus then plus
                 // in either order, bring st15_screw_cnt to 2 and remove the cover.
-                if (item.state == "Item1_use" && this.driver_top == "minus" && this.muius_clear == false)
+                if (item.state == "Item1_use" && this.driver_top == "minus" && this.minus_clear == false)
                 {
-                    this.muius_clear = true;
+                    this.minus_clear = true;
                     this.st15_screw [1].SetActive (false);
                     this.st15_screw [3].SetActive (false);
                     this.st15_screw_cnt++;

@@ -28,11 +28,11 @@ public class ParticleManager : MonoBehaviour
           // Starts at 2 so the first increment reaches 3 and a particle appears on the very first
           // touch.
           ParticleCnt=2;
-          PartycleStart();
+          ParticleStart();
         }
         if (Input.GetTouch (0).phase == TouchPhase.Moved) 
         {
-          PartycleStart();
+          ParticleStart();
         }
         if (Input.GetTouch (0).phase == TouchPhase.Ended) 
         {
@@ -42,7 +42,7 @@ public class ParticleManager : MonoBehaviour
     }
   }
   
-  private void PartycleStart()
+  private void ParticleStart()
   {
     if(ParticleCnt<20)
     {

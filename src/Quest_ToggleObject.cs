@@ -66,11 +66,11 @@ public class Quest_ToggleObject : MonoBehaviour
 
     public void ToggleCheck()
     {
-		var _sttr = string.Empty;
+		var _str = string.Empty;
 		// Counters are joined in object order with no separator, so {2,0,1} gives "201". A counter
 		// of 10 or more adds two digits.
-		for( int i = 0; i < input_objs.Length; ++i ) { _sttr += input_num[ i ];	}
-        if( _sttr == answer_text )
+		for( int i = 0; i < input_objs.Length; ++i ) { _str += input_num[ i ];	}
+        if( _str == answer_text )
 		{
 			input_state = "input_clear";
 			TenkeyClear();

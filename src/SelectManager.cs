@@ -117,7 +117,7 @@ public class SelectManager : MonoBehaviour
         // page 1.
         System.Int32.TryParse(obj.name.Replace("Page_Next_", string.Empty), out page_num);
 
-        StartCoroutine(PadeChange(page_num,page_num + 1));
+        StartCoroutine(PageChange(page_num,page_num + 1));
         AudioController.Play("select_stage");
     }
 
@@ -128,7 +128,7 @@ public class SelectManager : MonoBehaviour
         // shows page 0.
         System.Int32.TryParse(obj.name.Replace("Page_Back_", string.Empty), out page_num);
 
-        StartCoroutine(PadeChange(page_num + 1, page_num));
+        StartCoroutine(PageChange(page_num + 1, page_num));
         AudioController.Play("select_stage");
     }
 
@@ -137,7 +137,7 @@ public class SelectManager : MonoBehaviour
     /// shown page are enabled after it, so no input is taken while the fade runs. Page 0 has no
     /// back button and page 2 has no next button.
     /// </summary>
-    IEnumerator PadeChange(int close,int show)
+    IEnumerator PageChange(int close,int show)
     {
         Debug.Log(close);
         Debug.Log(show);

@@ -18,7 +18,7 @@ public class ToolBarManager : MonoBehaviour
     void Awake()
     {
         int toolheight_offset = PlayerPrefs.GetInt("toolpos", 0);
-        int cursorheight_offsetset_offset = PlayerPrefs.GetInt("cursorpos", 0);
+        int cursorheight_offset = PlayerPrefs.GetInt("cursorpos", 0);
 
         //画面サイズにあわせ可動領域を変更
         

@@ -20,7 +20,7 @@ public class UiToolBarManager : MonoBehaviour
     {
         // Extra pixel offsets from PlayerPrefs, 0 when unset, added on top of the banner height.
         int toolheight_offset = PlayerPrefs.GetInt("toolpos", 0);
-        int cursorheight_offsetset_offset = PlayerPrefs.GetInt("cursorpos", 0);
+        int cursorheight_offset = PlayerPrefs.GetInt("cursorpos", 0);
 
         //画面サイズにあわせ可動領域を変更
         BottomToolbar=GameObject.Find("BottomToolbar");
@@ -42,7 +42,7 @@ public class UiToolBarManager : MonoBehaviour
         // The anchor is raised by the banner's rendered height plus the stored offset, so the
         // toolbar sits just above the banner.
         BottomToolBarAnchor.pixelOffset.y = FooterBannerBase.GetComponent<Renderer>().bounds.max.y - FooterBannerBase.GetComponent<Renderer>().bounds.min.y + toolheight_offset;
-        BottomCursorBarAnchor.pixelOffset.y = FooterBannerBase.GetComponent<Renderer>().bounds.max.y - FooterBannerBase.GetComponent<Renderer>().bounds.min.y + cursorheight_offsetset_offset;
+        BottomCursorBarAnchor.pixelOffset.y = FooterBannerBase.GetComponent<Renderer>().bounds.max.y - FooterBannerBase.GetComponent<Renderer>().bounds.min.y + cursorheight_offset;
        
         // Screen point (width/2, height) is the top-centre edge.
         Vector3 TopBarPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height, 0));
