@@ -103,7 +103,7 @@ public class CharacterManager : MonoBehaviour {
     public void CharaFaceChange(string facename)
     {
         //表情を切り替える場合		
-        UISprite sp_04 = dummy.chara_face.GetComponent<UISprite>();
+        UISprite face_sprite = dummy.chara_face.GetComponent<UISprite>();
 
         switch (facename)
         {

@@ -69,15 +69,15 @@ public class ManagerSt22 : GameManager {
 			cursor_y = (int)((st22_cursor.transform.localPosition.y + 1.0f) * 100.0f / 4.0f);
 
 			// Splits each counter into tens and units digits for the display sprites.
-			int a = cursor_x / 10 % 10;
-			int b = cursor_x / 1 % 10;
-			int c = cursor_y / 10 % 10;
-			int d = cursor_y / 1 % 10;
+			int x10 = cursor_x / 10 % 10;
+			int x01 = cursor_x / 1 % 10;
+			int y10 = cursor_y / 10 % 10;
+			int y01 = cursor_y / 1 % 10;
 
-			st22_x10.ChangeNum (a);
-			st22_x01.ChangeNum (b);
-			st22_y10.ChangeNum (c);
-			st22_y01.ChangeNum (d);
+			st22_x10.ChangeNum (x10);
+			st22_x01.ChangeNum (x01);
+			st22_y10.ChangeNum (y10);
+			st22_y01.ChangeNum (y01);
 		}
 
 		// ファイルいれてからごびょうたってキーボードをだす

@@ -10,17 +10,17 @@ public class SpriteController : MonoBehaviour
 	private SpriteRenderer myself;
 
 	//スプライトを変更する為の名前リスト
-	private List<string> name = new List<string>();
+	private List<string> sprite_names = new List<string>();
     
 	void Awake ()
 	{
-		// name is filled once here and indexed by sprite's positions, so sprite must not change
-		// after Awake.
+		// sprite_names is filled once here and indexed by sprite's positions, so sprite must not
+		// change after Awake.
 		myself = GetComponent<SpriteRenderer>();
 		for( int i = 0; i < sprite.Count; ++i ) 
 		{
 			//スプライトを登録しておく
-			name.Add( sprite[ i ].name );
+			sprite_names.Add( sprite[ i ].name );
 		}
 	}
 
@@ -30,7 +30,7 @@ public class SpriteController : MonoBehaviour
 		for( int i = 0; i < sprite.Count; ++i )
 		{
 			// When names repeat, the first matching sprite wins.
-			if( name[ i ] == spritename )
+			if( sprite_names[ i ] == spritename )
 			{
 				myself.sprite = sprite[ i ];
 				return;
@@ -57,7 +57,7 @@ public class SpriteController : MonoBehaviour
 	{
 		for( int i = 0; i < sprite.Count; ++i )
 		{
-			if( name[ i ] == myself.sprite.name )
+			if( sprite_names[ i ] == myself.sprite.name )
 			{
 				return i;
 			}

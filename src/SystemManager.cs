@@ -802,31 +802,31 @@ public class SystemManager : MonoBehaviour
 	public void GetTextPosition()
 	{
 		string pos = serifu.TextPosition();
-		UILabel position = serifu.text_label.GetComponent<UILabel>();
+		UILabel label = serifu.text_label.GetComponent<UILabel>();
 
 		// 左
 		if(pos == "left")
 		{
-			position.leftAnchor.absolute = 14;
-			position.rightAnchor.absolute = -11;
-			position.ResetAndUpdateAnchors();
-			position.pivot = UIWidget.Pivot.TopLeft;
+			label.leftAnchor.absolute = 14;
+			label.rightAnchor.absolute = -11;
+			label.ResetAndUpdateAnchors();
+			label.pivot = UIWidget.Pivot.TopLeft;
 		}
 		// 右
 		else if(pos == "right")
 		{
-			position.leftAnchor.absolute = 14;
-			position.rightAnchor.absolute = -11;
-			position.ResetAndUpdateAnchors();
-			position.pivot = UIWidget.Pivot.TopLeft;
+			label.leftAnchor.absolute = 14;
+			label.rightAnchor.absolute = -11;
+			label.ResetAndUpdateAnchors();
+			label.pivot = UIWidget.Pivot.TopLeft;
 		}
 		// 真ん中
 		else if(pos == "center")
 		{
-			position.leftAnchor.absolute = 14;
-			position.rightAnchor.absolute = -11;
-			position.ResetAndUpdateAnchors();
-			position.pivot = UIWidget.Pivot.Center;
+			label.leftAnchor.absolute = 14;
+			label.rightAnchor.absolute = -11;
+			label.ResetAndUpdateAnchors();
+			label.pivot = UIWidget.Pivot.Center;
 		}
 	}
 

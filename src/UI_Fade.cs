@@ -36,12 +36,12 @@ public class UI_Fade : MonoBehaviour {
 	/// <returns>The fade in.</returns>
 	/// <param name="sec">Sec.</param>
 	public IEnumerator UIFadeIn(float sec, Action<string> cb = null, string val = "") {
-		TweenColor tweenAlpha = GetComponent<TweenColor> ();
-		tweenAlpha.from = start_color;
-		tweenAlpha.to = end_color;
-		tweenAlpha.duration = sec;
+		TweenColor tweenColor = GetComponent<TweenColor> ();
+		tweenColor.from = start_color;
+		tweenColor.to = end_color;
+		tweenColor.duration = sec;
 		// from and to are set first so the restart begins at the new start color.
-		tweenAlpha.ResetToBeginning ();
+		tweenColor.ResetToBeginning ();
 		UIFadeOn ();
 		// The wait matches the tween duration. Afterwards the fade stays on until UIFadeOff, and
 		// cb gets val.
@@ -57,12 +57,12 @@ public class UI_Fade : MonoBehaviour {
 	/// 引数に持たせるパラメーターは秒で記入する.
 	/// </remarks>
 	public IEnumerator UIFadeOut(float sec, Action<string> cb = null, string val = "") {
-		TweenColor tweenAlpha = GetComponent<TweenColor> ();
+		TweenColor tweenColor = GetComponent<TweenColor> ();
 		// Same as UIFadeIn with from and to swapped: end_color to start_color.
-		tweenAlpha.from = end_color;
-		tweenAlpha.to = start_color;
-		tweenAlpha.duration = sec;
-		tweenAlpha.ResetToBeginning ();
+		tweenColor.from = end_color;
+		tweenColor.to = start_color;
+		tweenColor.duration = sec;
+		tweenColor.ResetToBeginning ();
 		UIFadeOn ();
 		yield return new WaitForSeconds (sec);
 		if (cb != null) {

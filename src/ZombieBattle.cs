@@ -182,7 +182,7 @@ public class ZombieBattle : MonoBehaviour
         Vector3 to_02 = new Vector3(2.5f, 2.5f, 1.0f);
         float time_02 = time - 0.6f;
 
-        Vector3 pos_03 = new Vector3(1.0f, 1.0f, 1.0f);
+        Vector3 scale_03 = new Vector3(1.0f, 1.0f, 1.0f);
         Vector3 pos_04 = new Vector3(0.0f, -0.55f, -2.01f);
 
         zombie_main.GetComponent<TweenScale>().from = from_01;
@@ -240,8 +240,8 @@ public class ZombieBattle : MonoBehaviour
         // Stops the position tween, still running for 0.15s, then restores the 1.0 scale and the
         // resting position that ZombieShow uses.
         BattleMode03Stop();
-        zombie_main.transform.localScale = pos_03;
-        zombie_sub.transform.localScale = pos_03;
+        zombie_main.transform.localScale = scale_03;
+        zombie_sub.transform.localScale = scale_03;
 
         zombie_main.transform.localPosition = pos_04;
         zombie_sub.transform.localPosition = pos_04; 
