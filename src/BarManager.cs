@@ -56,8 +56,8 @@ public class BarManager : MonoBehaviour {
 		case 1:
 			//AdViewTop
 			AdViewTop_pos_z = AdViewTop.transform.position.z;
-			// The Vector2 cast sets z to 0, which gives the screen's top center.
-			AdViewTop_pos = Camera.main.ScreenToWorldPoint((Vector2) new Vector2(Screen.width * 0.5f, Screen.height));
+			// A Vector2 has no z, so z is 0, which gives the screen's top center.
+			AdViewTop_pos = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width * 0.5f, Screen.height));
 			AdViewTop.transform.position = new Vector3(AdViewTop_pos.x, AdViewTop_pos.y, AdViewTop_pos_z);
 
 			//ツールバー位置調整
@@ -90,7 +90,7 @@ public class BarManager : MonoBehaviour {
 
 			// AdViewTopの位置調整
 			AdViewTop_pos_z = AdViewTop.transform.position.z;
-			AdViewTop_pos = Camera.main.ScreenToWorldPoint((Vector2) new Vector2(Screen.width * 0.5f, Screen.height));
+			AdViewTop_pos = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width * 0.5f, Screen.height));
 			AdViewTop.transform.position = new Vector3(AdViewTop_pos.x, AdViewTop_pos.y, AdViewTop_pos_z);
 
 			// AdViewBottomの位置調整

@@ -175,7 +175,7 @@ public class ManagerSt21 : GameManager {
 
 	// 家で振り落としたときにシャッター閉まる
 	IEnumerator ZombieEvent4() {
-		AudioController.Play (("shutter"));
+		AudioController.Play ("shutter");
 		yield return StartCoroutine (Shutter_Move ("down"));
 		UpscreenShow ("TextUp", "Upscreen");
 		SerifuShow ("Intro4");

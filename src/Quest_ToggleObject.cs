@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Quest_ToggleObject : MonoBehaviour
 {
-	[SerializeField] Quest_ToggleObject.Mode mode 					= Mode.Sprite;
+	[SerializeField] Mode mode 					= Mode.Sprite;
     [SerializeField] GameObject[]	input_objs	= null;
 	[SerializeField] GameObject		btn_ok		= null;
 	[SerializeField] GameObject		btn_reset	= null;

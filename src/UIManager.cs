@@ -72,8 +72,8 @@ public class UIManager : MonoBehaviour {
 	///
 	public void ItemMenuEnable() {
 		TweenPosition tp = tool.top.item_obj.GetComponent<TweenPosition> ();
-		tp.GetComponent<TweenPosition> ().duration = 0.5f;
-		tp.GetComponent<TweenPosition> ().PlayForward ();
+		tp.duration = 0.5f;
+		tp.PlayForward ();
 		tool.top.item.GetComponent<UISprite> ().spriteName = "ui_atlas";
 		tool.top.menu.GetComponent<Collider2D> ().enabled = false;
 		tool.top.hint.GetComponent<Collider2D> ().enabled = false;
@@ -84,8 +84,8 @@ public class UIManager : MonoBehaviour {
 	///
 	public void ItemMenuDisable() {
 		TweenPosition tp = tool.top.item_obj.GetComponent<TweenPosition> ();
-		tp.GetComponent<TweenPosition> ().duration = 0.1f;
-		tp.GetComponent<TweenPosition> ().PlayReverse ();
+		tp.duration = 0.1f;
+		tp.PlayReverse ();
 		tool.top.item.GetComponent<UISprite> ().spriteName = "tool_item_on";
 		tool.top.menu.GetComponent<Collider2D> ().enabled = true;
 		tool.top.hint.GetComponent<Collider2D> ().enabled = true;
