@@ -62,7 +62,6 @@ public class ParticleManager : MonoBehaviour
         ParticleObj[ParticleOnCnt-1].GetComponent<Renderer>().sortingOrder=1;
         //　スクリーン座標を基準とした、タッチ座標からキャラ座標を求める。
         Vector3 screenPos =  Camera.main.ScreenToWorldPoint (new Vector3 (Input.GetTouch (0).position.x,Input.GetTouch (0).position.y,-50));
-        Vector3 GetPos = Camera.main.WorldToScreenPoint (new Vector3 (screenPos.x, screenPos.y, -50));
           
         ParticleObj[ParticleOnCnt-1].transform.position = new Vector3(screenPos.x,screenPos.y,-50);
         // The loaded prefab is replaced by its instance, so later lines act on the copy, not the

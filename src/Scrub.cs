@@ -33,8 +33,6 @@ public class Scrub : MonoBehaviour
 
 	private void ScrubAction()
 	{
-        float _time = 0;
-        _time += Time.deltaTime;
         var renderer = GetComponent<SpriteRenderer>();
 
 		// Moves within 50 pixels of the start on both axes do nothing. x is tested first, so a
